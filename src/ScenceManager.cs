@@ -1,4 +1,4 @@
-using ActionEnums;
+using static ActionEnums;
 using AudioEnums;
 
 using DG.Tweening;

@@ -330,7 +330,7 @@ public class UIItemView : MonoBehaviour
         {
             if (PlayerData.FishBuff < _FishPrice)
             {
-                Singleton<UIGameManager>.Instance.NeedFish();
+                Singleton<UIGameManager>.Instance.NeedFish(false);
                 return;
             }
         }

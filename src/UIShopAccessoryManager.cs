@@ -134,7 +134,7 @@ public class UIShopAccessoryManager:MonoBehaviour
     public void RealPurchase(ShopAccessoryItem _itemDataShop)
     {
         ItemAccessoryData itemAccessoryData = _itemDataShop._itemData;
-        if (itemAccessoryData.buy_resource == AccessoryEnums.BuyResourceId.Coin)
+        if (itemAccessoryData.buy_resource == AccessoryEnums.BuyResourceId.Coins)
         {
             if (Helper.IsSmaller(PlayerData.Coins,PlayerData.CoinUnit,itemAccessoryData.buy_value,itemAccessoryData.buy_value_unit))
             {

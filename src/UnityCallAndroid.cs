@@ -356,7 +356,7 @@ public class UnityCallAndroid : MonoBehaviour
 
     //=================统计接口======================
     //累加事件
-    public void StatisticsAccumulateEvent(string eventId, string[ ] paramster)
+    public void StatisticsAccumulateEvent(string eventId, params string[ ] paramster)
     {
         if (Android == null)
         {
@@ -375,7 +375,7 @@ public class UnityCallAndroid : MonoBehaviour
     //eventid：事件id
     //value：计算值
     //params：参数（key-value）
-    public void StatisticsCalculateEvent(string eventId,int value, string[ ] paramster)
+    public void StatisticsCalculateEvent(string eventId,int value, params string[ ] paramster)
     {
         if (Android == null)
         {

@@ -4,8 +4,7 @@ public static class AdsManager
 {
     public static void ExcuteVideoAds(this MonoBehaviour mono,System.Action onComplete)
     {
-        UnityCallAndroid.instance.RegisterEvent(onComplete);
-        UnityCallAndroid.instance.RewardVideoShow();
+        mono.ExecuteVideoAds(onComplete);
     }
     public static void ExcuteBannerAds(this MonoBehaviour mono, System.Action onComplete)
     {
@@ -14,5 +13,76 @@ public static class AdsManager
     public static void ExcuteShowBottomFunction(this MonoBehaviour mono)
     {
         Singleton<UIGameManager>.Instance.ExcuteShowBottomFunction();
+    }
+
+    // Video and reward video are the one reward video of the ad service.
+    public static bool IsVideoAvailable(this MonoBehaviour mono)
+    {
+        return UnityCallAndroid.instance.rewardIsLoad;
+    }
+
+    /// <summary>
+    /// Shows the loaded video; onComplete runs when it has played. With none loaded, a new one is
+    /// asked for and onFail runs.
+    /// </summary>
+    public static void ExecuteVideoAds(this MonoBehaviour mono, System.Action onComplete, System.Action onFail = null)
+    {
+        if (!mono.IsVideoAvailable())
+        {
+            mono.RefreshVideo();
+            if (onFail != null)
+            {
+                onFail();
+            }
+            return;
+        }
+        UnityCallAndroid.instance.RegisterEvent(onComplete);
+        UnityCallAndroid.instance.RewardVideoShow();
+    }
+
+    public static void RefreshVideo(this MonoBehaviour mono)
+    {
+        UnityCallAndroid.instance.UnityRewardVideoIsLoad();
+    }
+
+    public static bool IsRewardVideoAvailable(this MonoBehaviour mono)
+    {
+        return mono.IsVideoAvailable();
+    }
+
+    public static void ExecuteRewardAds(this MonoBehaviour mono, System.Action onComplete, System.Action onFail = null)
+    {
+        mono.ExecuteVideoAds(onComplete, onFail);
+    }
+
+    public static void RefreshRewardVideo(this MonoBehaviour mono)
+    {
+        mono.RefreshVideo();
+    }
+
+    // RequestAdmob shows no interstitial above VIP1 or once ads are removed.
+    public static bool IsFullScreenAvailable(this MonoBehaviour mono)
+    {
+        return !UnityCallAndroid.instance.removeAd && Singleton<VipManager>.Instance.LoadCurrentVipGrade() <= 1;
+    }
+
+    /// <summary>
+    /// The interstitial service reports no close, so onComplete runs once the ad is requested.
+    /// </summary>
+    public static void ExecuteFullScreenAds(this MonoBehaviour mono, System.Action onComplete, System.Action onFail)
+    {
+        if (!mono.IsFullScreenAvailable())
+        {
+            if (onFail != null)
+            {
+                onFail();
+            }
+            return;
+        }
+        UnityCallAndroid.instance.RequestAdmob();
+        if (onComplete != null)
+        {
+            onComplete();
+        }
     }
 }

@@ -245,7 +245,7 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
         UnityCallAndroid.instance.UnityRewardVideoIsLoad();
         if (UnityCallAndroid.instance.rewardIsLoad == true)
         {
-            AdsManager.ExcuteVideoAds(this, WatchAd);
+            AdsManager.ExecuteVideoAds(this, WatchAd);
         }
         else
         {

@@ -169,7 +169,7 @@ _FishShopData.GetFishShopProperty(5).buyFishId
     {
         if (UnityCallAndroid.instance.rewardIsLoad && PlayerData._FreeFishTimes < 10)
         {
-            AdsManager.ExcuteVideoAds(this, WatchAd);
+            AdsManager.ExecuteVideoAds(this, WatchAd);
             // Greys out the ad button as soon as the video starts, so it cannot be started again
             // before it finishes.
             _UIFishShopManager.DiableAd();

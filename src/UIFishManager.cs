@@ -248,7 +248,7 @@ public class UIFishManager : MonoBehaviour
     {
         if (UnityCallAndroid.instance.rewardIsLoad)
         {
-            AdsManager.ExcuteVideoAds(this, WatchAd);
+            AdsManager.ExecuteVideoAds(this, WatchAd);
             DiableAd();
         }
         else

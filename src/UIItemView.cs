@@ -509,7 +509,7 @@ public class UIItemView : MonoBehaviour
     {// dieu Kien xem quang cao
         if (UnityCallAndroid.instance.rewardIsLoad)
         {
-            AdsManager.ExcuteVideoAds(this, WatchAd);// xem quang cao
+            AdsManager.ExecuteVideoAds(this, WatchAd);// xem quang cao
             _IconBuy.sprite = adData._AdDiableIcon;
             _IconBg.sprite = adData._AdDiableBg;
             // The flag is cleared so a second tap can't start another video before RefreshAd polls

@@ -364,7 +364,7 @@ public class UIShopManager : MonoBehaviour {
                 continue;
             }
 
-            GameObject _GameObject = Instantiate (_UiItemView.gameObject, _RectContentViewItem);
+            GameObject _GameObject = Instantiate (this._UiItemView.gameObject, _RectContentViewItem);
 
             // Unlocked means reached by the player; see-details means within the buyable range
             // given by buy_unlock.

@@ -236,6 +236,7 @@ public class UnityCallAndroid : MonoBehaviour
         if (msg == "removeads")
         {
             removeAd = true;
+            PlayerData.IsRemoveAds = true;
             if (Singleton<FishShopManager>.Instance == null)
             {
                 Debug.Log("removeads===" + removeAd);
@@ -281,6 +282,7 @@ public class UnityCallAndroid : MonoBehaviour
         if (msg == "removeads")
         {
             removeAd = true;
+            PlayerData.IsRemoveAds = true;
             Singleton<FishShopManager>.Instance.RemoveAdCallBack();
             instance.StatisticsAccumulateEvent("Fish_Shop_Event", new string[] { "removeads", "removeads" });
             Singleton<UIGameManager>.Instance.ShowBanner();

@@ -88,7 +88,7 @@ public class Upgrademanager : Singleton<Upgrademanager>,IDialog{
         // another video.
         if (UnityCallAndroid.instance.rewardIsLoad)
         {
-            AdsManager.ExcuteVideoAds(this, WatchAd);
+            AdsManager.ExecuteVideoAds(this, WatchAd);
             _UpgradeManager.DiableAd();
         }
         else

@@ -1,0 +1,12 @@
+namespace AccessStateEnums
+{
+    // ToBePurchase, Recover and PutToScence are saved as numbers.
+    public enum StateId
+    {
+        ToBePurchase = 0,
+        Recover = 1,
+        PutToScence = 2,
+        NotReachPurChase,
+        Start,
+    }
+}

@@ -1,0 +1,9 @@
+public static class ActionPoolEnums
+{
+    public enum ActionsPoolId
+    {
+        Spread,
+        UpdateFish,
+        Vip,
+    }
+}

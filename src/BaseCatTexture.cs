@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An asset the scene holds but no code reads.
+/// </summary>
+public class BaseCatTexture : ScriptableObject
+{
+}

@@ -1,0 +1,9 @@
+public static class BoxEnums
+{
+    public enum BoxId
+    {
+        RewardBox,
+        RandomBox,
+        ShopBox,
+    }
+}

@@ -1,0 +1,8 @@
+public static class DailyEnum
+{
+    public enum DailyBonusIds
+    {
+        Fish,
+        Accessory,
+    }
+}

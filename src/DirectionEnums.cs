@@ -1,0 +1,9 @@
+public static class DirectionEnums
+{
+    public enum DirectionId
+    {
+        None,
+        Up,
+        Down,
+    }
+}

@@ -4,7 +4,8 @@ public static class AdsManager
 {
     public static void ExcuteVideoAds(this MonoBehaviour mono,System.Action onComplete)
     {
-        mono.ExecuteVideoAds(onComplete);
+        UnityCallAndroid.instance.RegisterEvent(onComplete);
+        UnityCallAndroid.instance.RewardVideoShow();
     }
     public static void ExcuteBannerAds(this MonoBehaviour mono, System.Action onComplete)
     {
@@ -22,8 +23,7 @@ public static class AdsManager
     }
 
     /// <summary>
-    /// Shows the loaded video; onComplete runs when it has played. With none loaded, a new one is
-    /// asked for and onFail runs.
+    /// ExcuteVideoAds in full: with no video loaded, a new one is asked for and onFail runs.
     /// </summary>
     public static void ExecuteVideoAds(this MonoBehaviour mono, System.Action onComplete, System.Action onFail = null)
     {
@@ -36,8 +36,7 @@ public static class AdsManager
             }
             return;
         }
-        UnityCallAndroid.instance.RegisterEvent(onComplete);
-        UnityCallAndroid.instance.RewardVideoShow();
+        mono.ExcuteVideoAds(onComplete);
     }
 
     public static void RefreshVideo(this MonoBehaviour mono)

@@ -21,6 +21,16 @@ public static class Program
     public static void Main(string[] args)
     {
         Scene.Build();
+        Play(args);
+        Screen();
+        Engine.Pause(true);
+        Engine.Quit();
+        foreach (Exception e in Engine.Errors) Console.WriteLine("Error: " + e.GetType().Name + ": " + e.Message);
+    }
+
+    /// <summary>Plays the steps on the scene that is loaded (tests use it too).</summary>
+    public static void Play(params string[] args)
+    {
         for (int i = 0; i < args.Length; i++)
         {
             string step = args[i];
@@ -52,10 +62,6 @@ public static class Program
             else if (step == "screen") Screen();
             else Click(step);
         }
-        Screen();
-        Engine.Pause(true);
-        Engine.Quit();
-        foreach (Exception e in Engine.Errors) Console.WriteLine("Error: " + e.GetType().Name + ": " + e.Message);
     }
 
     private static Vector3 Point(string s)

@@ -9,4 +9,13 @@ static class Fresh
         Engine.Reset();
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
     }
+
+    // A new game as the start runs it: empty save, the player's data loaded, the scene built, then the steps played.
+    public static void Game(params string[] steps)
+    {
+        Start();
+        PlayerData.Load();
+        Scene.Build();
+        Program.Play(steps);
+    }
 }

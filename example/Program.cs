@@ -99,7 +99,7 @@ public static class Program
         catch (TargetInvocationException e) { Console.WriteLine("Exception in " + step + ": " + e.InnerException); Engine.Errors.Add(e.InnerException); }
     }
 
-    /// <summary>Every active Text that shows something: its object path and text.</summary>
+    /// <summary>Every active Text or TextMesh that shows something: its object path and text.</summary>
     private static void Screen()
     {
         Console.WriteLine("--- screen ---");
@@ -107,6 +107,8 @@ public static class Program
         {
             Text text = go.activeInHierarchy ? go.GetComponent<Text>() : null;
             if (text != null && text.enabled && text.text.Length > 0) Console.WriteLine(Path(go.transform) + ": " + text.text);
+            TextMesh mesh = go.activeInHierarchy ? go.GetComponent<TextMesh>() : null;
+            if (mesh != null && !string.IsNullOrEmpty(mesh.text)) Console.WriteLine(Path(go.transform) + ": " + mesh.text);
         }
         foreach (GameObject panel in Scene.Panels) if (panel.activeInHierarchy) Console.WriteLine("open: " + Path(panel.transform));
         // The board as the player sees it: each cat or box with its level, room, slot and position.

@@ -41,11 +41,9 @@ public static class PoolExtension
 
     public static void SetPool(this PoolEnums.PoolId id, Transform t)
     {
-        Transform prefab;
-        // A prefab destroyed with its scene is replaced by the next scene's.
-        if (!_Prefabs.TryGetValue(id, out prefab) || prefab == null)
+        if (!_Prefabs.ContainsKey(id))
         {
-            _Prefabs[id] = t;
+            _Prefabs.Add(id, t);
             return;
         }
         t.gameObject.SetActive(false);

@@ -89,6 +89,8 @@ public class UnityCallAndroid : MonoBehaviour
         if (instance == null)
         {
             instance = this;
+            // A bought remove-ads is kept in PlayerData.
+            removeAd = PlayerData.IsRemoveAds;
             DontDestroyOnLoad(gameObject);
         }
         else if (instance != this)

@@ -1,0 +1,79 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AccessoryTests
+{
+    static ShopAccessoryItem Row(string id) => Onscreen.All<ShopAccessoryItem>().First(r => r.GetID() == id);
+
+    [Fact]
+    public void BoughtAccessoryIsPlacedSavedRecoveredAndPutBackWithItsGain()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData.Coins = 6;
+        PlayerData.CoinUnit = 1;
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("1").PurchaseAction();
+        Assert.Equal(1.0, PlayerData.Coins, 3);
+        Assert.True(Onscreen.Open("GridObj"));
+        Assert.True(Onscreen.Shows("x2"));
+        Program.Play("UIAccessoryManager.SaveAccessory");
+        Assert.False(Onscreen.Open("GridObj"));
+        Assert.Equal(2, PlayerData.LoadItemShopAccessory("1"));
+
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("1").PutAction();
+        Assert.Equal(1, PlayerData.LoadItemShopAccessory("1"));
+        Assert.Equal("PUT", Onscreen.Text(Row("1"), "_TextPropertyAction"));
+        Assert.True(Onscreen.Shows("x1"));
+        Row("1").PutAction();
+        Assert.Equal(2, PlayerData.LoadItemShopAccessory("1"));
+        Assert.True(Onscreen.Shows("x2"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ShortCoinsShortFishAndQuestItemsBuyNothing()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData.Coins = 4;
+        PlayerData.CoinUnit = 1;
+        PlayerData.FishBuff = 2;
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("1").PurchaseAction();
+        Assert.True(Onscreen.Shows("Not enough coins!"));
+        Row("2").PurchaseAction();
+        Assert.True(Onscreen.Shows("Not enough fish!"));
+        Row("3").PurchaseAction();
+        Assert.True(Onscreen.Shows("Complete quests to get this item."));
+        Assert.Equal(4.0, PlayerData.Coins, 3);
+        Assert.Equal(2, PlayerData.FishBuff);
+        Assert.Equal(new[] { 0 }, new[] { "1", "2", "3" }.Select(PlayerData.LoadItemShopAccessory).Distinct());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AFullRoomRefusesToSaveUntilOneIsRecovered()
+    {
+        Fresh.Start();
+        PlayerData.Load();
+        foreach (string id in new[] { "1", "2", "3", "4", "5" }) PlayerData.SaveItemShopAccessory(id, 1);
+        Scene.Build();
+        Program.Play(Onscreen.Start);
+        foreach (string id in new[] { "1", "2", "3", "4", "5" })
+        {
+            Program.Play("UIGameManager.OpenAccessoryShop");
+            Row(id).PutAction();
+        }
+        Assert.Equal(new[] { "1/8", "1/8", "0.05/0.5", "1/5" }, new[] { "_TextBuffTime", "_TextOfflineTime", "_TextDiscount", "_TextDropTime" }.Select(f => Onscreen.Text(UIAccessoryManager.Instance.GridObj.transform, f)));
+        Program.Play("UIAccessoryManager.SaveAccessory");
+        Assert.True(Onscreen.Shows("This room holds no more accessories."));
+        Assert.True(Onscreen.Open("GridObj"));
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("5").PutAction();
+        Program.Play("UIAccessoryManager.SaveAccessory");
+        Assert.False(Onscreen.Open("GridObj"));
+        Assert.Equal(new[] { 2, 2, 2, 2, 1 }, new[] { "1", "2", "3", "4", "5" }.Select(PlayerData.LoadItemShopAccessory));
+        Assert.Empty(Engine.Errors);
+    }
+}

@@ -1,0 +1,33 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SettingTests
+{
+    static string Sprite(string image) => GameObject.Find(image).GetComponent<Image>().sprite.name;
+
+    [Fact]
+    public void SoundMusicCatVoiceAndLanguageChoicesTakeHold()
+    {
+        Contains.IsSoundOn = Contains.IsMusicOn = true;
+        Fresh.Game(Onscreen.Start.Append("UIGameManager.OpenSettings").ToArray());
+        Assert.True(Onscreen.Open("_TransformSettingHud"));
+        Program.Play("UISettingManager.SetSound", "UISettingManager.SetMusic");
+        Assert.False(Contains.IsSoundOn || Contains.IsMusicOn);
+        Assert.Equal(new[] { "_SoundOff", "_MusicOff" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });
+        Program.Play("UISettingManager.SetSound", "UISettingManager.SetMusic");
+        Assert.True(Contains.IsSoundOn && Contains.IsMusicOn);
+        Assert.Equal(new[] { "_SoundOn", "_MusicOn" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });
+
+        Program.Play("UISettingManager.QuietClick");
+        Assert.True(Onscreen.Shows("QUIET"));
+        Assert.Equal(2, PlayerData.LoadCatMew());
+        Program.Play("UISettingManager.OpenLanguage", "UILanguageManager.ChooseLanguage:English");
+        Assert.False(Onscreen.Open("_TransformLanguageHud"));
+        Assert.Equal("English", PlayerPrefs.GetString("PlayerLanguage", ""));
+        Program.Play("UISettingManager.CloseHud");
+        Assert.False(Onscreen.Open("_TransformSettingHud"));
+        Assert.Empty(Engine.Errors);
+    }
+}

@@ -1,0 +1,120 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// What the player sees: the active components of a type in scene order, a row's text, the texts on screen.
+static class Onscreen
+{
+    public static readonly string[] Start = { "1", "DailyBonusManager.DisableHud", "LuckyGiftManager.DiableHub", "VipManager.DisableHud" };
+    public static T[] All<T>() where T : Component => Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
+    public static string Text(Component row, string field) => row.transform.Find(field).GetComponent<Text>().text;
+    public static bool Shows(string text) => All<Text>().Any(t => t.enabled && t.text == text);
+    public static double Coins() => PlayerData.Coins * System.Math.Pow(1000, PlayerData.CoinUnit);
+    public static bool Open(string panel) => Scene.Panels.Any(p => p.name == panel && p.activeInHierarchy);
+}
+
+public class ShopTests
+{
+    [Fact]
+    public void BuyingACatTakesItsPriceDropsABoxAndRaisesThePrice()
+    {
+        Fresh.Game(Onscreen.Start.Append("UIGameManager.OpenShop").ToArray());
+        UIItemView[] rows = Onscreen.All<UIItemView>();
+        Assert.Equal(new[] { "Pebble", "????" }, rows.Select(r => Onscreen.Text(r, "_TextName")).Distinct());
+        Assert.Equal("110", Onscreen.Text(rows[0], "_TextPrices"));
+        Program.Play("UIItemView[0].TouchDown");
+        Assert.Equal(890.0, PlayerData.Coins, 3);
+        Program.Play("1");
+        Assert.Equal("121", Onscreen.Text(rows[0], "_TextPrices"));
+        Assert.Single(Onscreen.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FishRowsCostFishRowsAboveTheBuyLevelAreLockedAndShortFundsTakeNothing()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData.LastLevelUnlocked = 6;
+        Program.Play("UIGameManager.OpenShop");
+        UIItemView[] rows = Onscreen.All<UIItemView>();
+        Assert.False(rows[4].transform.Find("_BuyButton").GetComponent<Button>().interactable);
+        Assert.Equal("????", Onscreen.Text(rows[6], "_TextName"));
+        Assert.Equal("x3", Onscreen.Text(rows[2], "_TextPrices"));
+        int nodes = Onscreen.All<NodeComponent>().Length;
+        Program.Play("UIItemView[2].TouchDown");
+        Assert.Equal(7, PlayerData.FishBuff);
+
+        PlayerData.FishBuff = 1;
+        Program.Play("UIItemView[3].TouchDown");
+        Assert.Equal(1, PlayerData.FishBuff);
+        Assert.True(Onscreen.Shows("Not enough fish!"));
+        PlayerData.Coins = 10;
+        Program.Play("UIItemView[0].TouchDown");
+        Assert.Equal(10, PlayerData.Coins);
+        Assert.True(Onscreen.Shows("Not enough coins!"));
+        Program.Play("1.5");
+        Assert.True(Onscreen.Open("_TransLuckyCat"));
+        Assert.Equal(nodes + 1, Onscreen.All<NodeComponent>().Length);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void BuyingEquipmentTakesItsPriceSavesTheLevelAndRaisesIncome()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData.Coins = 6;
+        PlayerData.CoinUnit = 1;
+        double income = EarningManager.Instance.GetPerSec();
+        Program.Play("UIGameManager.OpenShop", "UIShopManager.EnableTabOther", "UIOtherView[1].OnBuyOther");
+        UIOtherView[] rows = Onscreen.All<UIOtherView>();
+        Assert.Equal(1.0, PlayerData.Coins, 3);
+        Assert.Equal(1, PlayerPrefs.GetInt(EquipmentEnums.GetKey(EquipmentEnums.AbilityId.IncreaseEarnCoins)));
+        Assert.True(Onscreen.Shows("x1.02"));
+        Assert.Equal(income * 1.02, EarningManager.Instance.GetPerSec(), 3);
+        Assert.True(rows[1].transform.Find("_TransformOwnedActive").gameObject.activeSelf);
+        Assert.Equal("40K", Onscreen.Text(rows[3], "_TextPrices"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EquipmentTwoLevelsUpIsLockedAndShortCoinsBuyNothing()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData.Coins = 4;
+        PlayerData.CoinUnit = 1;
+        Program.Play("UIGameManager.OpenShop", "UIShopManager.EnableTabOther", "UIOtherView[0].OnBuyOther");
+        UIOtherView[] rows = Onscreen.All<UIOtherView>();
+        Assert.Equal(4.0, PlayerData.Coins, 3);
+        Assert.Equal(0, PlayerPrefs.GetInt(EquipmentEnums.GetKey(EquipmentEnums.AbilityId.DiscountBuy)));
+        Assert.Equal("????", Onscreen.Text(rows[2], "_TextPrices"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void MergingIntoANewLevelShowsTheUnlockPanel()
+    {
+        Fresh.Game(Onscreen.Start.Concat(new[] { "UIGameManager.BuyCat", "3", "tap", "-1.7,-0.9", "3", "drag", "-1.7,-0.9", "1.3,1.4", "1" }).ToArray());
+        Assert.True(Onscreen.Open("_TransformUnlockHud"));
+        Assert.True(Onscreen.Shows("Mochi"));
+        Program.Play("UnlockManager.DisableHud");
+        Assert.False(Onscreen.Open("_TransformUnlockHud"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheFishShopListsSixPacksAndBuyingGrantsNothingWithoutPayment()
+    {
+        Fresh.Start();
+        PlayerData.Load();
+        for (int i = 1; i < TutorialEnums.GetSizeTutorial(); i++) PlayerData.SaveTutorial((TutorialEnums.TutorialId)i, true);
+        Scene.Build();
+        Program.Play(Onscreen.Start.Append("3").Append("UIGameManager.OpenFishShop").ToArray());
+        Assert.Equal("$0.99 x7 $1.99 x15 $3.99 x30 $5.99 x45 $11.99 x100 $23.99 x220",
+            string.Join(" ", Enumerable.Range(0, 6).SelectMany(i => new[] { "_TextFishPrice" + i, "_TextFishCount" + i }).Select(n => GameObject.Find(n).GetComponent<Text>().text)));
+        int fish = PlayerData.FishBuff;
+        Program.Play("FishShopManager.Btn7Click", "FishShopManager.Btn220Click", "2");
+        Assert.Equal(fish, PlayerData.FishBuff);
+        Assert.Empty(Engine.Errors);
+    }
+}

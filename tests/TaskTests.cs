@@ -1,0 +1,67 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TaskTests
+{
+    static NodeTaskItem Quest(string id) => Onscreen.All<NodeTaskItem>().First(n => n.GetId() == id);
+
+    [Fact]
+    public void BuyingCatsCompletesTheQuestWhichPaysItsCoinsOnce()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData._BuyCatsTimes = 9;
+        Program.Play("UIGameManager.OpenShop", "UIItemView[0].TouchDown", "ShopManager.DisableHud", "UIGameManager.OpenTaskList");
+        NodeTaskItem quest = Quest("D3");
+        Assert.Equal("10/10", Onscreen.Text(quest, "_TaskProgress"));
+        Assert.Equal("Claim", Onscreen.Text(quest, "_TextTaskState"));
+        Assert.Equal("x300", Onscreen.Text(quest, "_NumberReward"));
+        double coins = Onscreen.Coins();
+        quest.ActionReceive();
+        Program.Play("1");
+        Assert.InRange(Onscreen.Coins() - coins, 300, 310);
+        Assert.Equal(TaskRewardTypeEnums.TaskState.Claimed, PlayerData.LoadTaskState("D3"));
+        Assert.DoesNotContain(quest, Onscreen.All<NodeTaskItem>());
+        coins = Onscreen.Coins();
+        quest.ActionReceive();
+        Program.Play("1");
+        Assert.InRange(Onscreen.Coins() - coins, 0, 10);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void FishAndAccessoryRewardsAreGrantedAndUnfinishedQuestsPayNothing()
+    {
+        Fresh.Game(Onscreen.Start.Append("2").ToArray());
+        PlayerData._ClickTimerTimes = 10;
+        PlayerData.LastLevelUnlocked = 5;
+        int fish = PlayerData.FishBuff;
+        Program.Play("UIGameManager.OpenTaskList", "TaskManager.BtnChangeTab:false");
+        Quest("A2").ActionReceive();
+        Assert.Equal(fish, PlayerData.FishBuff);
+        Assert.Equal(TaskRewardTypeEnums.TaskState.UnComplete, PlayerData.LoadTaskState("A2"));
+        Program.Play("UIGameManager.OpenTaskList", "TaskManager.BtnChangeTab:false");
+        Quest("A1").ActionReceive();
+        Assert.Equal(1, PlayerData.LoadItemShopAccessory("3"));
+        Program.Play("TaskManager.BtnChangeTab:true");
+        Quest("D2").ActionReceive();
+        Assert.Equal(fish + 2, PlayerData.FishBuff);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ADayLaterTheDailyQuestsStartOver()
+    {
+        Fresh.Game(Onscreen.Start);
+        PlayerData._ClickTimerTimes = 10;
+        Program.Play("UIGameManager.OpenTaskList");
+        Quest("D2").ActionReceive();
+        PlayerData._LastTimeDailyTask = Helper.GetDefaultUTCTimeString();
+        PlayerData.SaveLastTimeTask();
+        Program.Play("pause", "resume", "UIGameManager.OpenTaskList");
+        Assert.Equal(TaskRewardTypeEnums.TaskState.UnComplete, PlayerData.LoadTaskState("D2"));
+        Assert.Equal("0/10", Onscreen.Text(Quest("D2"), "_TaskProgress"));
+        Assert.Equal(0, PlayerData._ClickTimerTimes);
+        Assert.Empty(Engine.Errors);
+    }
+}

@@ -4,12 +4,12 @@ using Xunit;
 
 public class AccessoryTests
 {
-    static ShopAccessoryItem Row(string id) => Onscreen.All<ShopAccessoryItem>().First(r => r.GetID() == id);
+    static ShopAccessoryItem Row(string id) => Fresh.All<ShopAccessoryItem>().First(r => r.GetID() == id);
 
     [Fact]
     public void BoughtAccessoryIsPlacedSavedRecoveredAndPutBackWithItsGain()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData.Coins = 6;
         PlayerData.CoinUnit = 1;
         Program.Play("UIGameManager.OpenAccessoryShop");
@@ -35,7 +35,7 @@ public class AccessoryTests
     [Fact]
     public void ShortCoinsShortFishAndQuestItemsBuyNothing()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData.Coins = 4;
         PlayerData.CoinUnit = 1;
         PlayerData.FishBuff = 2;
@@ -59,7 +59,7 @@ public class AccessoryTests
         PlayerData.Load();
         foreach (string id in new[] { "1", "2", "3", "4", "5" }) PlayerData.SaveItemShopAccessory(id, 1);
         Scene.Build();
-        Program.Play(Onscreen.Start);
+        Program.Play(Fresh.Closed);
         foreach (string id in new[] { "1", "2", "3", "4", "5" })
         {
             Program.Play("UIGameManager.OpenAccessoryShop");

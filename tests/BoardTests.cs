@@ -8,17 +8,9 @@ using static TutorialEnums;
 // What the player sees on the board and the HUD, and a saved game to start from.
 static class Board
 {
-    // The first-launch panels closed, as the README's example does.
-    public static readonly string[] Closed = { "1", "DailyBonusManager.DisableHud", "LuckyGiftManager.DiableHub", "VipManager.DisableHud" };
-
-    public static NodeComponent[] All()
-    {
-        return Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<NodeComponent>()).Where(n => n != null).ToArray();
-    }
-
     public static string[] Nodes()
     {
-        return All().Select(n => (n.GetPoolId() == PoolEnums.PoolId.BaseItemBox ? "box " : "cat ") + n.GetLevel() + " room " + n.GetScenceIndex() + " slot " + n.GetIndex())
+        return Fresh.All<NodeComponent>().Select(n => (n.GetPoolId() == PoolEnums.PoolId.BaseItemBox ? "box " : "cat ") + n.GetLevel() + " room " + n.GetScenceIndex() + " slot " + n.GetIndex())
             .OrderBy(s => s).ToArray();
     }
 
@@ -62,7 +54,7 @@ static class Board
         PlayerData.LastLevelUnlocked = unlocked;
         PlayerData.SaveUnlockItemLevel();
         Scene.Build();
-        Program.Play(Closed);
+        Program.Play(Fresh.Closed);
     }
 }
 
@@ -70,19 +62,19 @@ public class BoardTests
 {
     private static int[] Cats()
     {
-        return Board.All().Where(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemGrid).Select(n => n.GetLevel()).OrderBy(l => l).ToArray();
+        return Fresh.All<NodeComponent>().Where(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemGrid).Select(n => n.GetLevel()).OrderBy(l => l).ToArray();
     }
 
     [Fact]
     public void BuyingACatTakesItsPriceDropsABoxThatATapOpensIntoACatAndRaisesThePrice()
     {
-        Fresh.Game(Board.Closed);
+        Fresh.Game(Fresh.Closed);
         double coins = PlayerData.Coins;
         Assert.Equal("110", Board.Hud("_TextPrice"));
         Program.Play("UIGameManager.BuyCat");
         Assert.Equal(coins - 110, PlayerData.Coins, 6);
         Assert.Equal("121", Board.Hud("_TextPrice"));
-        NodeComponent box = Board.All().Single(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        NodeComponent box = Fresh.All<NodeComponent>().Single(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
         Assert.Equal(1, box.GetLevel());
         Program.Play("tap", Board.At(box), "2");
         Assert.Equal(new[] { "cat 1 room 0 slot 0", "cat 1 room 0 slot " + box.GetIndex() }, Board.Nodes());
@@ -92,7 +84,7 @@ public class BoardTests
     [Fact]
     public void ABuyWithoutEnoughCoinsIsRefusedAndTakesNothing()
     {
-        Fresh.Game(Board.Closed);
+        Fresh.Game(Fresh.Closed);
         PlayerData.Coins = 100;
         Program.Play("UIGameManager.BuyCat");
         Assert.Equal("Not enough coins!", Board.Message());
@@ -108,7 +100,7 @@ public class BoardTests
         Board.Saved(1, (0, 0, 1));
         PlayerData.Coins = 1e6;
         Program.Play(Enumerable.Repeat("UIGameManager.BuyCat", 11).ToArray());
-        NodeComponent[] boxes = Board.All().Where(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox).ToArray();
+        NodeComponent[] boxes = Fresh.All<NodeComponent>().Where(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox).ToArray();
         Program.Play("tap", Board.At(boxes[0]), "0.5");
         Assert.True(boxes[0].gameObject.activeSelf);
         foreach (NodeComponent box in boxes.Skip(1)) Program.Play("tap", Board.At(box));
@@ -125,14 +117,14 @@ public class BoardTests
     [Fact]
     public void TappingTheDropTimerCountsDownAndDropsABoxAtZero()
     {
-        Fresh.Game(Board.Closed);
+        Fresh.Game(Fresh.Closed);
         Program.Play("UIGameManager.GetReward");
         Assert.Equal("9", Board.Hud("_TextProcessTimeGetReward"));
         Program.Play(Enumerable.Repeat("UIGameManager.GetReward", 9).ToArray());
         Assert.Equal("0", Board.Hud("_TextProcessTimeGetReward"));
         Assert.Single(Board.Nodes());
         Program.Play("UIGameManager.GetReward");
-        Assert.Equal(new[] { "box 1" }, Board.All().Where(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox).Select(n => "box " + n.GetLevel()));
+        Assert.Equal(new[] { "box 1" }, Fresh.All<NodeComponent>().Where(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox).Select(n => "box " + n.GetLevel()));
         Program.Play("UIGameManager.GetReward");
         Assert.Equal("9", Board.Hud("_TextProcessTimeGetReward"));
         Assert.Empty(Engine.Errors);
@@ -155,7 +147,7 @@ public class BoardTests
     public void DraggingACatOntoOneOfItsLevelMakesOneCatOfTheNextLevelAndOpensTheUnlockPanel()
     {
         Board.Saved(2, (0, 0, 2), (0, 5, 2));
-        NodeComponent[] cats = Board.All().OrderBy(n => n.GetIndex()).ToArray();
+        NodeComponent[] cats = Fresh.All<NodeComponent>().OrderBy(n => n.GetIndex()).ToArray();
         Board.Drag(cats[1], cats[0]);
         Program.Play("1");
         Assert.Equal(new[] { "cat 3 room 0 slot 0" }, Board.Nodes());
@@ -173,12 +165,12 @@ public class BoardTests
             .Concat(Enumerable.Range(0, 12).Select(i => (1, i, 12))).ToArray();
         Board.Saved(30, cats);
         string[] board = Board.Nodes();
-        NodeComponent[] room0 = Board.All().Where(n => n.GetScenceIndex() == 0).OrderBy(n => n.GetIndex()).ToArray();
+        NodeComponent[] room0 = Fresh.All<NodeComponent>().Where(n => n.GetScenceIndex() == 0).OrderBy(n => n.GetIndex()).ToArray();
         Board.Drag(room0[0], room0[1]);
         Board.Drag(room0[2], room0[3]);
         Assert.Equal("No free space for another cat!", Board.Message());
         Program.Play("ScenceManager.Scence3Click");
-        NodeComponent[] room2 = Board.All().Where(n => n.GetScenceIndex() == 2).ToArray();
+        NodeComponent[] room2 = Fresh.All<NodeComponent>().Where(n => n.GetScenceIndex() == 2).ToArray();
         Board.Drag(room2[0], room2[1]);
         Assert.Equal("This cat is at the highest level.", Board.Message());
         Program.Play("2");
@@ -191,10 +183,10 @@ public class BoardTests
     public void AMergeToLevelElevenMovesTheCatToTheSecondRoomWhichTheRoomButtonsShow()
     {
         Board.Saved(10, (0, 0, 10), (0, 1, 10));
-        NodeComponent[] cats = Board.All();
+        NodeComponent[] cats = Fresh.All<NodeComponent>();
         Board.Drag(cats[0], cats[1]);
         Program.Play("2");
-        NodeComponent cat = Board.All().Single();
+        NodeComponent cat = Fresh.All<NodeComponent>().Single();
         Assert.Equal((11, 1), (cat.GetLevel(), cat.GetScenceIndex()));
         Assert.Equal(11, PlayerData.LoadLevelItemStatic(1, cat.GetIndex()));
         Assert.Equal(-1, PlayerData.LoadLevelItemStatic(0, 0));
@@ -215,9 +207,9 @@ public class BoardTests
         Program.Play("0.5", "UIGameManager.CatTimeDownClick", "0.1");
         Assert.Single(Engine.Objects, g => g.activeInHierarchy && g.GetComponent<SpreadComponent>() != null);
         Assert.Equal("7", Board.Hud("_TextProcessTimeGetReward"));
-        Assert.DoesNotContain(Board.All(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        Assert.DoesNotContain(Fresh.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
         Program.Play("6.5");
-        Assert.Contains(Board.All(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        Assert.Contains(Fresh.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
         Assert.Empty(Engine.Errors);
     }
 
@@ -239,7 +231,7 @@ public class BoardTests
         Program.Play("10");
         int mood = PlayerData.LoadItemMood(0, 0);
         Assert.InRange(mood, 90, 95);
-        NodeComponent cat = Board.All().Single(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemGrid);
+        NodeComponent cat = Fresh.All<NodeComponent>().Single(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemGrid);
         Program.Play("tap", Board.At(cat));
         Assert.Equal(mood + 5, PlayerData.LoadItemMood(0, 0));
         Assert.Equal(1, PlayerData._ClickOnCat);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 using static EarningTests;
-using static OfflineTests;
+using static Fresh;
 
 public class BonusTests
 {

@@ -2,11 +2,12 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Fresh;
 
 public class EarningTests
 {
     // The first-launch panels closed once the day's fish is in: a new game with its one level-1 cat.
-    public static readonly string[] Started = { "3", "DailyBonusManager.DisableHud", "LuckyGiftManager.DiableHub", "VipManager.DisableHud" };
+    public static readonly string[] Started = new[] { "2" }.Concat(Fresh.Closed).ToArray();
 
     // The text the player sees on the active object whose path ends so.
     public static string Shown(string path)
@@ -21,9 +22,6 @@ public class EarningTests
     }
 
     public static bool IsOpen(string path) { return Find<Transform>(path).gameObject.activeInHierarchy; }
-
-    // Coins as a plain number (mantissa and unit folded).
-    public static double Coins() { return PlayerData.Coins * System.Math.Pow(1000, PlayerData.CoinUnit); }
 
     private static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 

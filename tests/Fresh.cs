@@ -1,9 +1,13 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Every test that touches the engine starts from an empty engine and its own save folder.
 static class Fresh
 {
+    // The first-launch panels closed, as the README's example does.
+    public static readonly string[] Closed = { "1", "DailyBonusManager.DisableHud", "LuckyGiftManager.DiableHub", "VipManager.DisableHud" };
+
     public static void Start()
     {
         Engine.Reset();
@@ -18,4 +22,19 @@ static class Fresh
         Scene.Build();
         Program.Play(steps);
     }
+
+    // Quit (which saves) and start the same game again.
+    public static void Restart(params string[] steps)
+    {
+        Engine.Quit();
+        Engine.Reset();
+        PlayerData.Load();
+        Scene.Build();
+        Program.Play(steps);
+    }
+
+    public static T[] All<T>() where T : Component => Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
+
+    // Coins as a plain number (mantissa and unit folded).
+    public static double Coins() => PlayerData.Coins * System.Math.Pow(1000, PlayerData.CoinUnit);
 }

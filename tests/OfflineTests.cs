@@ -1,6 +1,7 @@
 using System.Globalization;
 using UnityEngine;
 using Xunit;
+using static Fresh;
 using static EarningTests;
 
 public class OfflineTests
@@ -13,16 +14,6 @@ public class OfflineTests
         PlayerData._LastTimeOnline = Helper.GetUtcTime().AddHours(-hours).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         PlayerData.SaveLastTimeOnline();
         Restart("0.5");
-    }
-
-    // Quit (which saves) and start the same game again.
-    public static void Restart(params string[] steps)
-    {
-        Engine.Quit();
-        Engine.Reset();
-        PlayerData.Load();
-        Scene.Build();
-        Program.Play(steps);
     }
 
     [Fact]

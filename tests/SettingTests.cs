@@ -11,7 +11,7 @@ public class SettingTests
     public void SoundMusicCatVoiceAndLanguageChoicesTakeHold()
     {
         Contains.IsSoundOn = Contains.IsMusicOn = true;
-        Fresh.Game(Onscreen.Start.Append("UIGameManager.OpenSettings").ToArray());
+        Fresh.Game(Fresh.Closed.Append("UIGameManager.OpenSettings").ToArray());
         Assert.True(Onscreen.Open("_TransformSettingHud"));
         Program.Play("UISettingManager.SetSound", "UISettingManager.SetMusic");
         Assert.False(Contains.IsSoundOn || Contains.IsMusicOn);

@@ -6,11 +6,8 @@ using Xunit;
 // What the player sees: the active components of a type in scene order, a row's text, the texts on screen.
 static class Onscreen
 {
-    public static readonly string[] Start = { "1", "DailyBonusManager.DisableHud", "LuckyGiftManager.DiableHub", "VipManager.DisableHud" };
-    public static T[] All<T>() where T : Component => Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
     public static string Text(Component row, string field) => row.transform.Find(field).GetComponent<Text>().text;
-    public static bool Shows(string text) => All<Text>().Any(t => t.enabled && t.text == text);
-    public static double Coins() => PlayerData.Coins * System.Math.Pow(1000, PlayerData.CoinUnit);
+    public static bool Shows(string text) => Fresh.All<Text>().Any(t => t.enabled && t.text == text);
     public static bool Open(string panel) => Scene.Panels.Any(p => p.name == panel && p.activeInHierarchy);
 }
 
@@ -19,29 +16,29 @@ public class ShopTests
     [Fact]
     public void BuyingACatTakesItsPriceDropsABoxAndRaisesThePrice()
     {
-        Fresh.Game(Onscreen.Start.Append("UIGameManager.OpenShop").ToArray());
-        UIItemView[] rows = Onscreen.All<UIItemView>();
+        Fresh.Game(Fresh.Closed.Append("UIGameManager.OpenShop").ToArray());
+        UIItemView[] rows = Fresh.All<UIItemView>();
         Assert.Equal(new[] { "Pebble", "????" }, rows.Select(r => Onscreen.Text(r, "_TextName")).Distinct());
         Assert.Equal("110", Onscreen.Text(rows[0], "_TextPrices"));
         Program.Play("UIItemView[0].TouchDown");
         Assert.Equal(890.0, PlayerData.Coins, 3);
         Program.Play("1");
         Assert.Equal("121", Onscreen.Text(rows[0], "_TextPrices"));
-        Assert.Single(Onscreen.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        Assert.Single(Fresh.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void FishRowsCostFishRowsAboveTheBuyLevelAreLockedAndShortFundsTakeNothing()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData.LastLevelUnlocked = 6;
         Program.Play("UIGameManager.OpenShop");
-        UIItemView[] rows = Onscreen.All<UIItemView>();
+        UIItemView[] rows = Fresh.All<UIItemView>();
         Assert.False(rows[4].transform.Find("_BuyButton").GetComponent<Button>().interactable);
         Assert.Equal("????", Onscreen.Text(rows[6], "_TextName"));
         Assert.Equal("x3", Onscreen.Text(rows[2], "_TextPrices"));
-        int nodes = Onscreen.All<NodeComponent>().Length;
+        int nodes = Fresh.All<NodeComponent>().Length;
         Program.Play("UIItemView[2].TouchDown");
         Assert.Equal(7, PlayerData.FishBuff);
 
@@ -55,19 +52,19 @@ public class ShopTests
         Assert.True(Onscreen.Shows("Not enough coins!"));
         Program.Play("1.5");
         Assert.True(Onscreen.Open("_TransLuckyCat"));
-        Assert.Equal(nodes + 1, Onscreen.All<NodeComponent>().Length);
+        Assert.Equal(nodes + 1, Fresh.All<NodeComponent>().Length);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void BuyingEquipmentTakesItsPriceSavesTheLevelAndRaisesIncome()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData.Coins = 6;
         PlayerData.CoinUnit = 1;
         double income = EarningManager.Instance.GetPerSec();
         Program.Play("UIGameManager.OpenShop", "UIShopManager.EnableTabOther", "UIOtherView[1].OnBuyOther");
-        UIOtherView[] rows = Onscreen.All<UIOtherView>();
+        UIOtherView[] rows = Fresh.All<UIOtherView>();
         Assert.Equal(1.0, PlayerData.Coins, 3);
         Assert.Equal(1, PlayerPrefs.GetInt(EquipmentEnums.GetKey(EquipmentEnums.AbilityId.IncreaseEarnCoins)));
         Assert.True(Onscreen.Shows("x1.02"));
@@ -80,11 +77,11 @@ public class ShopTests
     [Fact]
     public void EquipmentTwoLevelsUpIsLockedAndShortCoinsBuyNothing()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData.Coins = 4;
         PlayerData.CoinUnit = 1;
         Program.Play("UIGameManager.OpenShop", "UIShopManager.EnableTabOther", "UIOtherView[0].OnBuyOther");
-        UIOtherView[] rows = Onscreen.All<UIOtherView>();
+        UIOtherView[] rows = Fresh.All<UIOtherView>();
         Assert.Equal(4.0, PlayerData.Coins, 3);
         Assert.Equal(0, PlayerPrefs.GetInt(EquipmentEnums.GetKey(EquipmentEnums.AbilityId.DiscountBuy)));
         Assert.Equal("????", Onscreen.Text(rows[2], "_TextPrices"));
@@ -94,7 +91,7 @@ public class ShopTests
     [Fact]
     public void MergingIntoANewLevelShowsTheUnlockPanel()
     {
-        Fresh.Game(Onscreen.Start.Concat(new[] { "UIGameManager.BuyCat", "3", "tap", "-1.7,-0.9", "3", "drag", "-1.7,-0.9", "1.3,1.4", "1" }).ToArray());
+        Fresh.Game(Fresh.Closed.Concat(new[] { "UIGameManager.BuyCat", "3", "tap", "-1.7,-0.9", "3", "drag", "-1.7,-0.9", "1.3,1.4", "1" }).ToArray());
         Assert.True(Onscreen.Open("_TransformUnlockHud"));
         Assert.True(Onscreen.Shows("Mochi"));
         Program.Play("UnlockManager.DisableHud");
@@ -109,7 +106,7 @@ public class ShopTests
         PlayerData.Load();
         for (int i = 1; i < TutorialEnums.GetSizeTutorial(); i++) PlayerData.SaveTutorial((TutorialEnums.TutorialId)i, true);
         Scene.Build();
-        Program.Play(Onscreen.Start.Append("3").Append("UIGameManager.OpenFishShop").ToArray());
+        Program.Play(Fresh.Closed.Append("3").Append("UIGameManager.OpenFishShop").ToArray());
         Assert.Equal("$0.99 x7 $1.99 x15 $3.99 x30 $5.99 x45 $11.99 x100 $23.99 x220",
             string.Join(" ", Enumerable.Range(0, 6).SelectMany(i => new[] { "_TextFishPrice" + i, "_TextFishCount" + i }).Select(n => GameObject.Find(n).GetComponent<Text>().text)));
         int fish = PlayerData.FishBuff;

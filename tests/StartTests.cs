@@ -18,11 +18,7 @@ public class StartTests
         string[] board = Board.Nodes();
         Assert.Equal(2, board.Length);
         Engine.Pause(true);
-        Engine.Quit();
-        Engine.Reset();
-        PlayerData.Load();
-        Scene.Build();
-        Engine.Run(1);
+        Fresh.Restart("1");
         Assert.Equal(board, Board.Nodes());
         Assert.Empty(Engine.Errors);
     }

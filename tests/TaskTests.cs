@@ -4,35 +4,35 @@ using Xunit;
 
 public class TaskTests
 {
-    static NodeTaskItem Quest(string id) => Onscreen.All<NodeTaskItem>().First(n => n.GetId() == id);
+    static NodeTaskItem Quest(string id) => Fresh.All<NodeTaskItem>().First(n => n.GetId() == id);
 
     [Fact]
     public void BuyingCatsCompletesTheQuestWhichPaysItsCoinsOnce()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData._BuyCatsTimes = 9;
         Program.Play("UIGameManager.OpenShop", "UIItemView[0].TouchDown", "ShopManager.DisableHud", "UIGameManager.OpenTaskList");
         NodeTaskItem quest = Quest("D3");
         Assert.Equal("10/10", Onscreen.Text(quest, "_TaskProgress"));
         Assert.Equal("Claim", Onscreen.Text(quest, "_TextTaskState"));
         Assert.Equal("x300", Onscreen.Text(quest, "_NumberReward"));
-        double coins = Onscreen.Coins();
+        double coins = Fresh.Coins();
         quest.ActionReceive();
         Program.Play("1");
-        Assert.InRange(Onscreen.Coins() - coins, 300, 310);
+        Assert.InRange(Fresh.Coins() - coins, 300, 310);
         Assert.Equal(TaskRewardTypeEnums.TaskState.Claimed, PlayerData.LoadTaskState("D3"));
-        Assert.DoesNotContain(quest, Onscreen.All<NodeTaskItem>());
-        coins = Onscreen.Coins();
+        Assert.DoesNotContain(quest, Fresh.All<NodeTaskItem>());
+        coins = Fresh.Coins();
         quest.ActionReceive();
         Program.Play("1");
-        Assert.InRange(Onscreen.Coins() - coins, 0, 10);
+        Assert.InRange(Fresh.Coins() - coins, 0, 10);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void FishAndAccessoryRewardsAreGrantedAndUnfinishedQuestsPayNothing()
     {
-        Fresh.Game(Onscreen.Start.Append("2").ToArray());
+        Fresh.Game(Fresh.Closed.Append("2").ToArray());
         PlayerData._ClickTimerTimes = 10;
         PlayerData.LastLevelUnlocked = 5;
         int fish = PlayerData.FishBuff;
@@ -52,7 +52,7 @@ public class TaskTests
     [Fact]
     public void ADayLaterTheDailyQuestsStartOver()
     {
-        Fresh.Game(Onscreen.Start);
+        Fresh.Game(Fresh.Closed);
         PlayerData._ClickTimerTimes = 10;
         Program.Play("UIGameManager.OpenTaskList");
         Quest("D2").ActionReceive();

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static EarningTests;
-using static OfflineTests;
+using static Fresh;
 
 public class VipTests
 {

@@ -96,7 +96,8 @@ public class CatComponent : MonoBehaviour
 
     #region ICON
     /// <summary>
-    /// A tap on the cat: the held icon, more mood, and one more click for the ClickCatTimes quest.
+    /// A tap on the cat: the held icon, more mood, one more click for the ClickCatTimes quest, and
+    /// the end of the HowToClickAddMood tutorial.
     /// </summary>
     public void ClickIcon()
     {
@@ -105,6 +106,10 @@ public class CatComponent : MonoBehaviour
         PlayerData._ClickOnCat++;
         PlayerData.SaveClickOnCat();
         Singleton<TaskManager>.Instance.RefreshTaskState();
+        if (Singleton<TutorialManager>.Instance.GetCurTutorialState(TutorialEnums.TutorialId.HowToClickAddMood))
+        {
+            this.PostCompletedTutorial(TutorialEnums.TutorialId.HowToClickAddMood);
+        }
     }
 
     public void DragIcon()

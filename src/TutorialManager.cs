@@ -17,16 +17,6 @@ public class TutorialManager : Singleton<TutorialManager>
 
     private bool _IsCanBuyCat;
 
-    private void Update()
-    {
-        // The mood step ends with the player's next press on the board (the cat under it gets
-        // its mood from GameManager's ClickIcon).
-        if (_TutorialId == TutorialEnums.TutorialId.HowToClickAddMood && Input.GetMouseButtonDown(0))
-        {
-            PostCompletedTutorial(_TutorialId);
-        }
-    }
-
     public bool IsTutorialCompleted(TutorialEnums.TutorialId id)
     {
         return PlayerData.IsTutorialCompleted(id);

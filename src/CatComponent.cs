@@ -96,7 +96,7 @@ public class CatComponent : MonoBehaviour
 
     #region ICON
     /// <summary>
-    /// A tap on the cat: the held icon, more mood, one more click for the ClickCatTimes quest, and
+    /// A press on the cat: the held icon, more mood, one more click for the ClickCatTimes quest, and
     /// the end of the HowToClickAddMood tutorial.
     /// </summary>
     public void ClickIcon()

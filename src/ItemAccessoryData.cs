@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One accessory of the accessory shop. size is "W*H" in grid cells (1..3 each); scene 3 marks a
-/// VIP item, which may be put in any room.
+/// One accessory of the accessory shop. size is "W*H" in grid cells (1..3 each); a VIP item
+/// (type1 VIP1) has scene 3 in the data and may be put in any room.
 /// </summary>
 public class ItemAccessoryData : ScriptableObject
 {

@@ -4,9 +4,6 @@ public class TipsManager : Singleton<TipsManager>, IDialog
 {
     [SerializeField] private Transform _TransformDogsTips;
 
-    // Store package that the dogs tip opens.
-    [SerializeField] private string _DogsPackageName;
-
     /// <summary>
     /// After running short of coins or fish: the VIP screen.
     /// </summary>
@@ -24,18 +21,12 @@ public class TipsManager : Singleton<TipsManager>, IDialog
     }
 
     /// <summary>
-    /// At the last levels of a room: a tip pointing at the dogs game in the store.
+    /// At the last levels of a room: the dogs tip panel.
     /// </summary>
     public void OpenDogsTips()
     {
         Singleton<ApplicationManager>.Instance.SetDialog(this);
         EnableHud();
-    }
-
-    public void OpenDogsGame()
-    {
-        UnityCallAndroid.instance.OpenGooglePlayGame(_DogsPackageName);
-        DisableHud();
     }
 
     public void EnableHud()

@@ -64,17 +64,9 @@ namespace DG.Tweening.Core
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1);
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * u * u;
                 case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return u * u * u + 1;
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 4 * u * u * u + 1;
                 case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack: return u * u * ((s + 1) * u + s) + 1;
-                case Ease.InOutBack: return t < 0.5f ? 2 * t * t * ((s * 1.525f + 1) * 2 * t - s * 1.525f) : 1 + 2 * u * u * ((s * 1.525f + 1) * 2 * u + s * 1.525f);
                 default: return 1 - u * u;
             }
         }

@@ -8,16 +8,14 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, OutQuad, InCubic, InBack, OutBack }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public abstract class Tween
     {
         internal object _target;
         internal float _duration, _delay, _elapsed;
         internal int _loops = 1;
-        internal LoopType _loopType;
         internal Ease _ease = Ease.OutQuad;
         internal TweenCallback _onComplete, _onUpdate;
         internal bool _killed, _playing = true, _started, _nested;
@@ -73,7 +71,6 @@ namespace DG.Tweening
             int loop = (int)Math.Floor(t / _duration);
             float local = t - loop * _duration;
             if (loop > 0 && local == 0 && t >= Length) { loop--; local = _duration; }
-            if (_loopType == LoopType.Yoyo && loop % 2 == 1) local = _duration - local;
             Apply(local / _duration);
         }
 
@@ -104,7 +101,7 @@ namespace DG.Tweening
             foreach (var item in _items)
             {
                 float local = time - item.at;
-                if (local < 0 && !item.tween._started) continue;
+                if (local < 0) continue;
                 item.tween._killed = false;
                 item.tween.Startup();
                 item.tween.Goto(Math.Max(0, Math.Min(local, item.tween.Length)));

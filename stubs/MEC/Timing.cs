@@ -36,7 +36,7 @@ namespace MEC
         internal static void Step()
         {
             foreach (Routine r in _routines.ToArray())
-                if (_routines.Contains(r) && LocalTime >= r.resume && r.frame != Time.frameCount) Move(r);
+                if (_routines.Contains(r) && LocalTime + 1e-4f >= r.resume && r.frame != Time.frameCount) Move(r);
         }
 
         internal static void Clear() { _routines.Clear(); }

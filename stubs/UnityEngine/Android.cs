@@ -18,12 +18,6 @@ namespace UnityEngine
             else if (methodName == "RewardVideoShow") Engine.PostMessage("UnityCallAndroid", "RewardVideoIsPlay", "true");
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            Call(methodName, args);
-            return default(T);
-        }
-
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(_className + "." + fieldName);

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, IPhonePlayer, Android }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {

@@ -54,7 +54,7 @@ namespace UnityEngine
             try
             {
                 GameObject go = new GameObject(name);
-                if (_created == null) _prefabs.Add(go);
+                _prefabs.Add(go);
                 return go;
             }
             finally { _makingAsset = false; }
@@ -79,7 +79,7 @@ namespace UnityEngine
             var msgs = _messages.ToArray();
             _messages.Clear();
             foreach (var m in msgs) GameObject.Find(m.go)?.SendMessage(m.method, m.arg);
-            foreach (var inv in _invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToArray())
+            foreach (var inv in _invokes.Where(i => i.due <= Time.time + 1e-4f).OrderBy(i => i.due).ToArray())
             {
                 _invokes.Remove(inv);
                 if (!inv.mb._destroyed && inv.mb._go.activeInHierarchy) Call(inv.mb, inv.name, null);
@@ -309,7 +309,7 @@ namespace UnityEngine
         }
 
         // ---- instantiate ----
-        internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, Transform parent)
         {
             if (!(original is GameObject) && !(original is Component))
             {
@@ -329,7 +329,6 @@ namespace UnityEngine
                     if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
                 dst.name = src.name + "(Clone)";
                 dst._transform.SetParent(parent, false);
-                if (placed) { dst._transform.position = position; dst._transform.rotation = rotation; }
             }
             finally { _suspend--; }
             if (dst.activeInHierarchy) Activate(dst);
@@ -345,7 +344,7 @@ namespace UnityEngine
             if (st is RectTransform sr)
             {
                 RectTransform dr = dst.ToRect();
-                dr.sizeDelta = sr.sizeDelta; dr.pivot = sr.pivot;
+                dr.sizeDelta = sr.sizeDelta;
                 dt = dr;
             }
             dt.localPosition = st.localPosition; dt.localScale = st.localScale; dt.localRotation = st.localRotation;
@@ -460,6 +459,7 @@ namespace UnityEngine
                             _makingAsset = false;
                             child._transform._parent = go._transform;
                             go._transform._children.Add(child._transform);
+                            if (go._asset) created.Add(child);
                             depth[child] = d + 1;
                             value = ft == typeof(GameObject) ? child : (object)child.AddComponent(ft);
                         }

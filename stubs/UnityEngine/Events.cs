@@ -23,7 +23,6 @@ namespace UnityEngine.Events
     {
         private List<UnityAction> _calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { _calls.Add(call); }
-        public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke() { foreach (UnityAction a in _calls.ToArray()) a(); }
         internal override UnityEventBase Clone(Func<object, object> remap)
         {

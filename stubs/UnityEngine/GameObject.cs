@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool _active = true, _asset;
         internal Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;

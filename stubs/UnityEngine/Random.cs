@@ -8,6 +8,5 @@ namespace UnityEngine
         public static void InitState(int seed) { _rnd = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : _rnd.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)_rnd.NextDouble() * (max - min); }
-        public static float value { get { return (float)_rnd.NextDouble(); } }
     }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
         public void Stop() { isPlaying = false; }
     }
 
@@ -31,14 +30,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
+        public void Play() { }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public bool loop, mute;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }

@@ -6,6 +6,5 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Console.WriteLine("LoadScene: " + sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Console.WriteLine("LoadScene: " + sceneBuildIndex); }
     }
 }

@@ -26,6 +26,19 @@ public class EarningTests
     private static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
     [Fact]
+    public void TheTestButtonsPayAnHourOfIncomeAndVip3ReadingTheCatTable()
+    {
+        Fresh.Game(Started);
+        double before = Coins();
+        Program.Play("UIGameManager.AddTestProfit");
+        Assert.Equal(before + 5 * 3600, Coins(), 6);
+        // 999 cents paid, and StreamingAssets/cat.dat read back.
+        Program.Play("UIGameManager.AddCoin2");
+        Assert.Equal("VIP3", Shown("UIGameManager/_TextVipGrade"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void CoinsGrowByTheBoardsIncomeEachSecond()
     {
         Fresh.Game(Started);

@@ -11,6 +11,7 @@ static class Fresh
     public static void Start()
     {
         Engine.Reset();
+        Engine.Seed(1);
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
     }
 

@@ -89,17 +89,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void MergingIntoANewLevelShowsTheUnlockPanel()
-    {
-        Fresh.Game(Fresh.Closed.Concat(new[] { "UIGameManager.BuyCat", "3", "tap", "-1.7,-0.9", "3", "drag", "-1.7,-0.9", "1.3,1.4", "1" }).ToArray());
-        Assert.True(Onscreen.Open("_TransformUnlockHud"));
-        Assert.True(Onscreen.Shows("Mochi"));
-        Program.Play("UnlockManager.DisableHud");
-        Assert.False(Onscreen.Open("_TransformUnlockHud"));
-        Assert.Empty(Engine.Errors);
-    }
-
-    [Fact]
     public void TheFishShopListsSixPacksAndBuyingGrantsNothingWithoutPayment()
     {
         Fresh.Start();

@@ -59,10 +59,10 @@ public static class AdsManager
         mono.RefreshVideo();
     }
 
-    // RequestAdmob shows no interstitial above VIP1 or once ads are removed.
+    // An interstitial may be asked for until ads are removed; RequestAdmob applies the VIP rule itself.
     public static bool IsFullScreenAvailable(this MonoBehaviour mono)
     {
-        return !UnityCallAndroid.instance.removeAd && Singleton<VipManager>.Instance.LoadCurrentVipGrade() <= 1;
+        return !UnityCallAndroid.instance.removeAd;
     }
 
     /// <summary>

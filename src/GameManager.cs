@@ -1283,9 +1283,8 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>
-    /// Looks for nodes within half a cell height of the touch. Boxes are also in nodeCache, so the
-    /// returned index is the nearest node of any kind. The nearest box is kept separately in
-    /// _NodeComponentBox.
+    /// Looks for nodes within half a cell height of the touch. The nearest box in range wins and is
+    /// kept in _NodeComponentBox; the nearest node of any kind counts only when no box is in range.
     /// </summary>
     public int GetExactIndexWithPosition(int scencenum,Vector3 Poi)
     {
@@ -1318,7 +1317,7 @@ public class GameManager : Singleton<GameManager>
             _NodeComponentBox = nodeCacheBox[0];
             result = nodeCacheBox[0].GetIndex();
         }
-        if (nodeCache.Count > 0)
+        else if (nodeCache.Count > 0)
         {
             nodeCache.Sort((NodeComponent n1, NodeComponent n2) => Magnitude(Poi, n1.GetPosition()).CompareTo(Magnitude(Poi, n2.GetPosition())));
             result = nodeCache[0].GetIndex();

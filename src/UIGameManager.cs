@@ -895,6 +895,7 @@ public class UIGameManager : Singleton<UIGameManager>
 		}
 
 		Helper.MinusValue(PlayerData.Coins, PlayerData.CoinUnit, _CatPrice, _CatPriceUnit, out PlayerData.Coins, out PlayerData.CoinUnit);
+		PlayerData.SaveCoins();
 		Singleton<GameManager>.InstanceAwake().OnBuyCat();
 
 		// The price is recomputed from the init values after each purchase, so the buy count

@@ -409,7 +409,7 @@ public class UIShopManager : MonoBehaviour {
                 _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
                 _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level,_Data.fish_price));
             }else if (_IsSeeDetails) {
-                float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount ();
+                float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
 
                 _UiItemView
                     .SetPrices (_Data.initial_coins, _Data.initial_coins_unit, _Data.ratio, _CoinDiscount)
@@ -547,7 +547,7 @@ public class UIShopManager : MonoBehaviour {
                     _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
                     _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_DataItem.level,_DataItem.fish_price));
                 }else if (_IsSeeDetails) {
-                    float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount ();
+                    float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
 
                     _UiItemView
                         .SetPrices (_DataItem.initial_coins, _DataItem.initial_coins_unit, _DataItem.ratio, _CoinDiscount)
@@ -623,7 +623,7 @@ public class UIShopManager : MonoBehaviour {
                     _UiItemView2.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
                     _UiItemView2.SetFishPrice (PlayerData.LoadFishPrice(_DataItem2.level,_DataItem2.fish_price));
                 }else if (_IsSeeDetails2) {
-                    float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount ();
+                    float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
                     _UiItemView2
                         .SetPrices (_DataItem2.initial_coins, _DataItem2.initial_coins_unit, _DataItem2.ratio, _CoinDiscount)
                         .SetCurrency (_DataItem2.CurrencyId);
@@ -843,7 +843,7 @@ public class UIShopManager : MonoBehaviour {
                 _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
                 _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level, _Data.fish_price));
             }else if (_IsSeeDetails) {
-                float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount ();
+                float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
 
                 _UiItemView
                     .SetPrices (_Data.initial_coins, _Data.initial_coins_unit, _Data.ratio, _CoinDiscount)

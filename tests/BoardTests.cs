@@ -82,6 +82,24 @@ public class BoardTests
     }
 
     [Fact]
+    public void ABuyJustBeforeQuittingStaysPaidAndTheNextBoxOnTheCatItCameBackAsOpensOnTap()
+    {
+        Fresh.Game(Fresh.Closed.Append("UIGameManager.BuyCat").ToArray());
+        double coins = PlayerData.Coins;
+        // With this seed the next box takes a slot after the cat's: by order alone, the tap would pick the cat.
+        Engine.Seed(3);
+        Fresh.Restart();
+        Assert.Equal(coins, PlayerData.Coins, 6);
+        Program.Play(Fresh.Closed.Append("UIGameManager.BuyCat").Append("2").ToArray());
+        NodeComponent box = Fresh.All<NodeComponent>().Single(n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        Assert.Contains(Fresh.All<NodeComponent>(), n => n != box && Board.At(n) == Board.At(box));
+        Program.Play("tap", Board.At(box), "2");
+        Assert.DoesNotContain(Fresh.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
+        Assert.True(TutorialManager.Instance.GetCurTutorialState(TutorialId.HowToMerge));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void ABuyWithoutEnoughCoinsIsRefusedAndTakesNothing()
     {
         Fresh.Game(Fresh.Closed);

@@ -12,6 +12,9 @@ static class Fresh
     {
         Engine.Reset();
         Engine.Seed(1);
+        // The game's statics last as long as the process, and each test is a new start.
+        Contains.NumberTimeOpenShop = 0;
+        Contains.LastTimeShowFSAShop = 0;
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
     }
 
@@ -32,6 +35,23 @@ static class Fresh
         PlayerData.Load();
         Scene.Build();
         Program.Play(steps);
+    }
+
+    // What the game asked of the Android activity (ads, billing, statistics) while play ran: the stand-in logs each call.
+    public static string Android(System.Action play)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            play();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     public static T[] All<T>() where T : Component => Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();

@@ -75,6 +75,36 @@ public class ShopTests
     }
 
     [Fact]
+    public void TheCouponBookTakesItsPercentOffTheCatRowsAndTheBuy()
+    {
+        Fresh.Game(Fresh.Closed);
+        PlayerData.Coins = 6;
+        PlayerData.CoinUnit = 1;
+        Program.Play("UIGameManager.OpenShop", "UIShopManager.EnableTabOther", "UIOtherView[0].OnBuyOther", "UIShopManager.EnableTabItem");
+        UIItemView row = Fresh.All<UIItemView>()[0];
+        Assert.Equal("107.8", Onscreen.Text(row, "_TextPrices"));
+        Assert.Equal("2%", Onscreen.Text(row, "_TextDiscount"));
+        double coins = Fresh.Coins();
+        Program.Play("UIItemView[0].TouchDown");
+        Assert.Equal(coins - 107.8, Fresh.Coins(), 3);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void EveryFifthShopCloseAsksForAnInterstitialAtVip1AndForNoAdAboveIt()
+    {
+        string[] shop = Enumerable.Repeat(new[] { "UIGameManager.OpenShop", "ShopManager.DisableHud", "1" }, 6).SelectMany(s => s).Prepend("121").ToArray();
+        Board.Saved(1, 99f);
+        string log = Fresh.Android(() => Program.Play(shop));
+        Assert.Single(log.Split("RequestInterstitial(").Skip(1));
+        Board.Saved(1, 499f);
+        log = Fresh.Android(() => Program.Play(shop));
+        Assert.DoesNotContain("RequestInterstitial(", log);
+        Assert.DoesNotContain("RewardVideoShow(", log);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
     public void EquipmentTwoLevelsUpIsLockedAndShortCoinsBuyNothing()
     {
         Fresh.Game(Fresh.Closed);

@@ -88,6 +88,8 @@ public static class Program
         }
         Type type = typeof(GameManager).Assembly.GetType(typeName);
         if (type == null) { Console.WriteLine("unknown type: " + typeName); return; }
+        // UnityCallAndroid takes the device's messages (ads, billing), which no click can send: billing never pays here.
+        if (type == typeof(UnityCallAndroid)) { Console.WriteLine("UnityCallAndroid takes messages from the device, not clicks"); return; }
         MonoBehaviour[] targets = Engine.Objects.Where(g => g.activeInHierarchy)
             .Select(g => (MonoBehaviour)g.GetComponent(type)).Where(c => c != null && c.enabled).ToArray();
         if (index >= targets.Length) { Console.WriteLine("no active " + typeName + (index > 0 ? "[" + index + "]" : "")); return; }

@@ -256,7 +256,6 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
     public void WatchAd()
     {
         PlayerData.FishBuff += 2;
-        ActionManagerExtension.PostActionEvent(this, ActionEnums.ActionID.RefreshFishCount, null);
         UnityCallAndroid.instance.Bonus(2, 5);
         FxFish();
         UnityCallAndroid.instance.StatisticsAccumulateEvent("Login_Ad_Event", "login", "login");

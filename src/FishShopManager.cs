@@ -225,7 +225,6 @@ _FishShopData.GetFishShopProperty(5).buyFishId
             {
                 Debug.Log("purchasefishId," + _FishShopData.GetFishShopProperty(i).buyFishId + ",PlayerData.FishBuff" + PlayerData.FishBuff + "," + _FishShopData.GetFishShopProperty(i).FishCount);
                 PlayerData.FishBuff += _FishShopData.GetFishShopProperty(i).FishCount;
-                ActionManagerExtension.PostActionEvent(this, ActionEnums.ActionID.RefreshFishCount, null);
                 UnityCallAndroid.instance.Pay((float)(_FishShopData.GetFishShopProperty(i).FishPrice), _FishShopData.GetFishShopProperty(i).FishCount, 1);
                 // Paid total is stored times 100, so a price of 0.99 adds 99.
                 PlayerData._MoneyPay += _FishShopData.GetFishShopProperty(i).FishPrice * 100;
@@ -256,7 +255,6 @@ _FishShopData.GetFishShopProperty(5).buyFishId
         {
             // A successful bargain purchase always adds 30 fish, whatever the shop data says.
             PlayerData.FishBuff += 30;
-            ActionManagerExtension.PostActionEvent(this, ActionEnums.ActionID.RefreshFishCount, null);
             PlayFishFx();
         }
         _UIFishShopManager.UpdateBargain();

@@ -123,7 +123,7 @@ public class PlayerInfo : Singleton<PlayerInfo>
 
         this.FirstLaunchTime = PlayerData.LoadFirstLaunchTimeToString();
 
-        this.PreDailyBonus = PlayerData._PreClameDailyBonus;
+        this.PreDailyBonus = PlayerData._PreTimeDay;
 
         this.LastTimeDailyBonus = PlayerData._LastTimeDailyBonus;
 

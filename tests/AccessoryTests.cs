@@ -33,13 +33,40 @@ public class AccessoryTests
     }
 
     [Fact]
-    public void ShortCoinsShortFishAndQuestItemsBuyNothing()
+    public void ATapLeavesAPlacedItemAndInEditModeAPressMovesItWhileOnlyItsRecoverButtonTakesItBack()
+    {
+        Board.Saved(1);
+        PlayerData.FishBuff = 10;
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("2").PurchaseAction();
+        Program.Play("UIAccessoryManager.SaveAccessory");
+        NodeItemAccessory item = Fresh.All<NodeItemAccessory>().Single(n => n.GetID() == "2");
+        Program.Play("tap", Board.At(item.transform.position), "1");
+        Assert.Equal(2, PlayerData.LoadItemShopAccessory("2"));
+
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("2").PutAction();
+        Row("2").PutAction();
+        Program.Play("1");
+        item = Fresh.All<NodeItemAccessory>().Single(n => n.GetID() == "2");
+        Vector3 at = item.transform.position;
+        Program.Play("drag", Board.At(at), Board.At(at + new Vector3(0f, -2.2f, 0f)), "1");
+        Assert.NotEqual(at, item.transform.position);
+        Assert.Equal(2, PlayerData.LoadItemShopAccessory("2"));
+        Program.Play("tap", Board.At(item.transform.Find("_EditObj/_BtnRevcover").position), "1");
+        Assert.Equal(1, PlayerData.LoadItemShopAccessory("2"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void RowsShowTheirPriceAndShortCoinsShortFishAndQuestItemsBuyNothing()
     {
         Fresh.Game(Fresh.Closed);
         PlayerData.Coins = 4;
         PlayerData.CoinUnit = 1;
         PlayerData.FishBuff = 2;
         Program.Play("UIGameManager.OpenAccessoryShop");
+        Assert.Equal(new[] { "5K", "5", "Quests" }, new[] { "1", "2", "3" }.Select(id => Onscreen.Text(Row(id), "_TextData")));
         Row("1").PurchaseAction();
         Assert.True(Onscreen.Shows("Not enough coins!"));
         Row("2").PurchaseAction();

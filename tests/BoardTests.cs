@@ -27,7 +27,12 @@ static class Board
 
     public static string At(NodeComponent n)
     {
-        return n.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + n.transform.position.y.ToString(CultureInfo.InvariantCulture);
+        return At(n.transform.position);
+    }
+
+    public static string At(Vector3 p)
+    {
+        return p.x.ToString(CultureInfo.InvariantCulture) + "," + p.y.ToString(CultureInfo.InvariantCulture);
     }
 
     // Drags the first node onto the second.
@@ -223,7 +228,7 @@ public class BoardTests
     {
         Board.Saved(1);
         Program.Play("0.5", "UIGameManager.CatTimeDownClick", "0.1");
-        Assert.Single(Engine.Objects, g => g.activeInHierarchy && g.GetComponent<SpreadComponent>() != null);
+        Assert.Single(Fresh.All<SpreadComponent>(), s => s.transform.parent == SpreadManager.Instance.transform);
         Assert.Equal("7", Board.Hud("_TextProcessTimeGetReward"));
         Assert.DoesNotContain(Fresh.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
         Program.Play("6.5");

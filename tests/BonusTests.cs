@@ -102,6 +102,7 @@ public class BonusTests
         Program.Play("UIGameManager.OpenLuckyGift");
         Assert.True(IsOpen("LuckyGiftManager/_TransLuckyGift"));
         UnityCallAndroid.instance.PurSucccessMessage("mergecat.bargain");
+        Program.Play("1.5");
         Assert.Equal((fish + 30).ToString(), Shown("UIGameManager/_TextFishNumber"));
         Assert.Equal(1, VipManager.Instance.LoadCurrentVipGrade());
         Assert.Empty(Engine.Errors);

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 // Every test that touches the engine starts from an empty engine and its own save folder.
@@ -12,9 +13,7 @@ static class Fresh
     {
         Engine.Reset();
         Engine.Seed(1);
-        // The game's statics last as long as the process, and each test is a new start.
-        Contains.NumberTimeOpenShop = 0;
-        Contains.LastTimeShowFSAShop = 0;
+        NewProcess();
         Engine.PersistentDataPath = Directory.CreateTempSubdirectory("game-tests").FullName;
     }
 
@@ -32,6 +31,7 @@ static class Fresh
     {
         Engine.Quit();
         Engine.Reset();
+        NewProcess();
         PlayerData.Load();
         Scene.Build();
         Program.Play(steps);
@@ -52,6 +52,14 @@ static class Fresh
             System.Console.SetOut(console);
         }
         return log.ToString();
+    }
+
+    // A start is a new process: what the game holds in Contains's statics begins anew, as read before any test ran.
+    private static readonly (FieldInfo field, object value)[] _Statics = typeof(Contains).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => (f, f.GetValue(null))).ToArray();
+
+    private static void NewProcess()
+    {
+        foreach (var s in _Statics) s.field.SetValue(null, s.value);
     }
 
     public static T[] All<T>() where T : Component => Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();

@@ -10,12 +10,15 @@ public class SettingTests
     [Fact]
     public void SoundMusicCatVoiceAndLanguageChoicesTakeHold()
     {
-        Contains.IsSoundOn = Contains.IsMusicOn = true;
         Fresh.Game(Fresh.Closed.Append("UIGameManager.OpenSettings").ToArray());
         Assert.True(Onscreen.Open("_TransformSettingHud"));
         Program.Play("UISettingManager.SetSound", "UISettingManager.SetMusic");
         Assert.False(Contains.IsSoundOn || Contains.IsMusicOn);
         Assert.Equal(new[] { "_SoundOff", "_MusicOff" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });
+        // The switches are settings: a new start keeps them, and the music stays silent.
+        Fresh.Restart(Fresh.Closed.Append("UIGameManager.OpenSettings").ToArray());
+        Assert.Equal(new[] { "_SoundOff", "_MusicOff" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });
+        Assert.DoesNotContain(Fresh.All<AudioSource>(), a => a.isPlaying);
         Program.Play("UISettingManager.SetSound", "UISettingManager.SetMusic");
         Assert.True(Contains.IsSoundOn && Contains.IsMusicOn);
         Assert.Equal(new[] { "_SoundOn", "_MusicOn" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });

@@ -17,9 +17,12 @@ public class StartTests
         Program.Play("DailyBonusManager.DisableHud", "LuckyGiftManager.DiableHub", "VipManager.DisableHud", "UIGameManager.BuyCat", "2", "tap", "-1.7,-0.9", "2");
         string[] board = Board.Nodes();
         Assert.Equal(2, board.Length);
+        // The day's login fish is in, and the HUD shows it.
+        Assert.Equal("11", Board.Hud("_TextFishNumber"));
         Engine.Pause(true);
         Fresh.Restart("1");
         Assert.Equal(board, Board.Nodes());
+        Assert.Equal("11", Board.Hud("_TextFishNumber"));
         Assert.Empty(Engine.Errors);
     }
 }

@@ -55,7 +55,9 @@ public class VipTests
         Assert.False(PlayerData.IsRemoveAds);
         Assert.Equal(0f, PlayerData._MoneyPay);
         UnityCallAndroid.instance.PurSucccessMessage("fish_7");
+        Program.Play("1.5");
         Assert.Equal((fish + 7).ToString(), Shown("UIGameManager/_TextFishNumber"));
+        Assert.Equal("VIP1", Shown("UIGameManager/_TextVipGrade"));
         UnityCallAndroid.instance.PurSucccessMessage("removeads");
         Restart("1");
         Assert.Equal(fish + 7, PlayerData.FishBuff);

@@ -235,15 +235,19 @@ namespace UnityEngine
             }
         }
 
+        // As a collider fitted to the object's sprite (100 pixels a unit): the point must lie inside the sprite's rect.
         private static MonoBehaviour[] Under(Vector3 point, string message)
         {
             GameObject best = null;
-            float bestDist = 1f;
+            float bestDist = float.MaxValue;
             foreach (GameObject go in _objects)
             {
                 if (go._destroyed || !go.activeInHierarchy) continue;
                 if (!go._comps.Any(c => c is MonoBehaviour mb && mb._on && Has(mb, message))) continue;
-                float d = Vector2.Distance(go._transform.position, point);
+                Sprite sprite = go.GetComponent<SpriteRenderer>()?.sprite;
+                Vector3 p = go._transform.position;
+                if (sprite == null || Math.Abs(point.x - p.x) > sprite.rect.width / 200f || Math.Abs(point.y - p.y) > sprite.rect.height / 200f) continue;
+                float d = Vector2.Distance(p, point);
                 if (d <= bestDist) { bestDist = d; best = go; }
             }
             return best is null ? new MonoBehaviour[0] : best._comps.OfType<MonoBehaviour>().Where(mb => mb._on).ToArray();

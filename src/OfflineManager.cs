@@ -35,7 +35,8 @@ public class OfflineManager : Singleton<OfflineManager>, IDialog
     private IEnumerator<float> _EnumeratorOffline(bool resetAll)
     {
         yield return Timing.WaitForSeconds(0f);
-        double seconds = (Helper.GetUtcTime() - DateTime.Parse(PlayerData._LastTimeOnline)).TotalSeconds;
+        // An imported record (PlayerInfo) may hold no last-online time: then no time away counts.
+        double seconds = PlayerData._LastTimeOnline == string.Empty ? 0 : (Helper.GetUtcTime() - DateTime.Parse(PlayerData._LastTimeOnline)).TotalSeconds;
         // The time away is paid once.
         PlayerData._LastTimeOnline = Helper.GetUtcTimeString();
         PlayerData.SaveLastTimeOnline();

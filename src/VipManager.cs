@@ -21,8 +21,6 @@ public class VipManager : Singleton<VipManager>, IDialog
     [SerializeField]
     private Text _TextDescription;
     [SerializeField]
-    private Text _TextNextGrade;
-    [SerializeField]
     private Text _TextGift;
     [SerializeField]
     private Button _ButtonClaim;
@@ -115,15 +113,6 @@ public class VipManager : Singleton<VipManager>, IDialog
         VipItem item = _VipData.vipDatas[grade > 0 ? grade - 1 : 0];
         _TextVipGrade.text = "VIP" + grade;
         _TextDescription.text = item.Description + "\n" + item.AdDescription;
-        if (grade < _VipData.vipDatas.Length)
-        {
-            float need = (_VipData.vipDatas[grade].VIP_Point - PlayerData._MoneyPay) / 100f;
-            _TextNextGrade.text = "$" + need.ToString("0.00") + " to VIP" + (grade + 1);
-        }
-        else
-        {
-            _TextNextGrade.text = string.Empty;
-        }
         _TextGift.text = "x" + item.VIP_Gift;
         _ButtonClaim.interactable = grade > 0 && PlayerData.LoadVipClaim(grade) == "false";
     }

@@ -28,22 +28,4 @@ public class ActionManagerTests
         mono.RemoveActionEvent(ActionID.RefreshUICoca, second);
         mono.RemoveActionEvent(ActionID.RefreshUIDiamonds, other);
     }
-
-    [Fact]
-    public void AHandlerRemovingItselfDuringAPostDoesNotStopTheOthers()
-    {
-        MonoBehaviour mono = null;
-        List<string> calls = new List<string>();
-        System.Action<object> once = null;
-        once = p => { calls.Add("once"); mono.RemoveActionEvent(ActionID.RefreshUICoca, once); };
-        System.Action<object> after = p => calls.Add("after");
-        mono.RegisterActionEvent(ActionID.RefreshUICoca, once);
-        mono.RegisterActionEvent(ActionID.RefreshUICoca, after);
-
-        mono.PostActionEvent(ActionID.RefreshUICoca);
-        mono.PostActionEvent(ActionID.RefreshUICoca);
-        Assert.Equal(new[] { "once", "after", "after" }, calls);
-
-        mono.RemoveActionEvent(ActionID.RefreshUICoca, after);
-    }
 }

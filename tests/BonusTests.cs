@@ -1,12 +1,11 @@
 using UnityEngine;
 using Xunit;
-using static EarningTests;
 using static Fresh;
 
 public class BonusTests
 {
     [Fact]
-    public void ANewDayOpensTheDailyBonusOnceAndItPaysTheDaysFish()
+    public void ANewDayOpensTheDailyBonusOnceAndItPaysTheDaysFishAndAVideosFish()
     {
         Fresh.Game("3");
         Assert.True(IsOpen("DailyBonusManager/_TransformDailyBonus"));
@@ -22,6 +21,10 @@ public class BonusTests
         Assert.True(IsOpen("DailyBonusManager/_TransformDailyBonus"));
         Assert.Equal(2, PlayerData._ClameDailyBonus);
         Assert.Equal(GameConfig.Initial_Fish + 2, PlayerData.FishBuff);
+        // A video on the panel (the first tap asks for one) gives two more, kept once its fish effect has played.
+        Program.Play("DailyBonusManager.LoadAd", "1", "DailyBonusManager.LoadAd", "2");
+        Restart("1");
+        Assert.Equal(GameConfig.Initial_Fish + 4, PlayerData.FishBuff);
         Assert.Empty(Engine.Errors);
     }
 

@@ -6,25 +6,6 @@ using static Fresh;
 
 public class EarningTests
 {
-    // The first-launch panels closed once the day's fish is in: a new game with its one level-1 cat.
-    public static readonly string[] Started = new[] { "2" }.Concat(Fresh.Closed).ToArray();
-
-    // The text the player sees on the active object whose path ends so.
-    public static string Shown(string path)
-    {
-        GameObject go = Engine.Objects.Single(g => g.activeInHierarchy && Path(g.transform).EndsWith(path));
-        return go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<TextMesh>().text;
-    }
-
-    public static T Find<T>(string path) where T : Component
-    {
-        return Engine.Objects.Single(g => Path(g.transform).EndsWith(path)).GetComponent<T>();
-    }
-
-    public static bool IsOpen(string path) { return Find<Transform>(path).gameObject.activeInHierarchy; }
-
-    private static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
-
     [Fact]
     public void TheTestButtonsPayAnHourOfIncomeAndVip3ReadingTheCatTable()
     {

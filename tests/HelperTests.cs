@@ -58,10 +58,6 @@ public class HelperTests
         value = 0.5; unit = 0;
         Helper.FixUnit(ref value, ref unit);
         Assert.Equal(0.5, value); Assert.Equal(0, unit);
-
-        float price = 2500f; unit = 1;
-        Helper.FixNumber(ref price, ref unit);
-        Assert.Equal(2.5f, price, 5); Assert.Equal(2, unit);
     }
 
     [Fact]

@@ -1,10 +1,8 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static EarningTests;
+using static Fresh;
 
 public class NoticeTests
 {
@@ -13,23 +11,23 @@ public class NoticeTests
     [Fact]
     public void AnUpgradeOfferPaidWithFishOrAnAdGivesTheHigherCatAndDecliningTheBoughtOne()
     {
-        Board.Saved(6);
+        Fresh.Saved(6);
         Program.Play("2"); // the day's fish is in
         ConfigData.Upgrade_Chance = 1f; // every buy rolls the offer
         PlayerData.FishBuff = 1;
         Program.Play("UIGameManager.OpenShop", "UIItemView[0].TouchDown", "1");
-        Assert.True(Onscreen.Open("_TransformUpgradeHud"));
+        Assert.True(Fresh.Open("_TransformUpgradeHud"));
         Assert.Equal("x1", Shown("_TextFishUpgrade"));
         Assert.Empty(Boxes());
         Program.Play("Upgrademanager.Fish", "1");
-        Assert.False(Onscreen.Open("_TransformUpgradeHud"));
+        Assert.False(Fresh.Open("_TransformUpgradeHud"));
         Assert.Equal(0, PlayerData.FishBuff);
         Assert.Equal(new[] { "box 2" }, Boxes());
 
         Program.Play("UIItemView[0].TouchDown", "1");
         Assert.False(Find<Button>("_BtnFish").interactable);
         Program.Play("Upgrademanager.Ad", "1");
-        Assert.False(Onscreen.Open("_TransformUpgradeHud"));
+        Assert.False(Fresh.Open("_TransformUpgradeHud"));
         Assert.Equal(new[] { "box 2", "box 2" }, Boxes());
 
         Program.Play("UIItemView[0].TouchDown", "1", "Upgrademanager.CloseNoUpgrade", "Upgrademanager.DisableHud", "1");
@@ -43,19 +41,19 @@ public class NoticeTests
         Fresh.Game(Fresh.Closed);
         PlayerData.LastLevelUnlocked = 6;
         Program.Play("UnlockManager.DisableHud", "1");
-        Assert.True(Onscreen.Open("_TransAccessory"));
+        Assert.True(Fresh.Open("_TransAccessory"));
         Assert.False(IsOpen("UIGameManager/_BtnAccessory"));
         Program.Play("2");
-        Assert.False(Onscreen.Open("_TransAccessory"));
+        Assert.False(Fresh.Open("_TransAccessory"));
         Assert.True(IsOpen("UIGameManager/_BtnAccessory"));
 
         PlayerData.LastLevelUnlocked = 7;
         Program.Play("UnlockManager.DisableHud", "1");
-        Assert.True(Onscreen.Open("_TransTaskNotice"));
-        Assert.False(Onscreen.Open("_TransAccessory"));
+        Assert.True(Fresh.Open("_TransTaskNotice"));
+        Assert.False(Fresh.Open("_TransAccessory"));
         Assert.False(IsOpen("UIGameManager/_BtnTask"));
         Program.Play("2");
-        Assert.False(Onscreen.Open("_TransTaskNotice"));
+        Assert.False(Fresh.Open("_TransTaskNotice"));
         Assert.True(IsOpen("UIGameManager/_BtnTask"));
         Assert.Empty(Engine.Errors);
     }
@@ -66,14 +64,14 @@ public class NoticeTests
         Fresh.Game(Fresh.Closed);
         PlayerData.LastLevelUnlocked = 19;
         Program.Play("UnlockManager.DisableHud", "6");
-        Assert.False(Onscreen.Open("_TransformDogsTips"));
+        Assert.False(Fresh.Open("_TransformDogsTips"));
         PlayerData.LastLevelUnlocked = 20;
         Program.Play("UnlockManager.DisableHud", "4.5");
-        Assert.False(Onscreen.Open("_TransformDogsTips"));
+        Assert.False(Fresh.Open("_TransformDogsTips"));
         Program.Play("1");
-        Assert.True(Onscreen.Open("_TransformDogsTips"));
+        Assert.True(Fresh.Open("_TransformDogsTips"));
         Program.Play("TipsManager.DisableHud");
-        Assert.False(Onscreen.Open("_TransformDogsTips"));
+        Assert.False(Fresh.Open("_TransformDogsTips"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -81,25 +79,23 @@ public class NoticeTests
     public void AfterAResumeAnInterstitialIsAskedForEachMinuteUnlessAdsAreRemovedOrTheGradeIsAboveVip1()
     {
         // The ad service's only trace is the stand-in activity's log of the call.
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            Fresh.Game(Started.Concat(new[] { "pause", "resume", "121" }).ToArray());
-            int Asked() => log.ToString().Split(".RequestInterstitial(").Length - 1;
-            Assert.Equal(2, Asked());
-            UnityCallAndroid.instance.PurSucccessMessage("removeads");
-            Program.Play("61");
-            Assert.Equal(2, Asked());
-            Board.Saved(1, 499f);
-            Program.Play("pause", "resume", "61");
-            Assert.Equal(2, Asked());
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string log = Logged(() => Fresh.Game(Started.Concat(new[] { "pause", "resume", "121" }).ToArray()));
+        Assert.Equal(2, Calls(log, "RequestInterstitial"));
+        UnityCallAndroid.instance.PurSucccessMessage("removeads");
+        Assert.Equal(0, Calls(Logged(() => Program.Play("61")), "RequestInterstitial"));
+        Fresh.Saved(1, 499f);
+        Assert.Equal(0, Calls(Logged(() => Program.Play("pause", "resume", "61")), "RequestInterstitial"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void AnOpenShopShowsTheBannerItsCloseClosesItAndNoneShowsOnceAdsAreRemoved()
+    {
+        Fresh.Game(Started);
+        Assert.NotEqual(0, Calls(Logged(() => Program.Play("UIGameManager.OpenShop", "1")), "ShowBanner"));
+        Assert.NotEqual(0, Calls(Logged(() => Program.Play("UIShopManager.Close", "1")), "CloseBanner"));
+        UnityCallAndroid.instance.PurSucccessMessage("removeads");
+        Assert.Equal(0, Calls(Logged(() => Program.Play("UIGameManager.OpenShop", "1")), "ShowBanner"));
         Assert.Empty(Engine.Errors);
     }
 }

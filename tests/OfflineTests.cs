@@ -2,7 +2,6 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 using static Fresh;
-using static EarningTests;
 
 public class OfflineTests
 {

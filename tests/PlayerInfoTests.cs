@@ -15,4 +15,26 @@ public class PlayerInfoTests
         Assert.Equal(Helper.GetTime().Day, data.PreDailyBonus);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void TheImportRestoresItsRecordAndTheResetsStartTheDaysQuestsAndFreeFishOver()
+    {
+        Fresh.Game(Fresh.Started);
+        Program.Play("PlayerInfo.SetPlayerInfoDataFormHttp");
+        Fresh.Restart(Fresh.Closed);
+        Assert.Equal((3325, 24, 3), (PlayerData.FishBuff, PlayerData.LastLevelUnlocked, VipManager.Instance.LoadCurrentVipGrade()));
+        Assert.Subset(Fresh.Nodes().ToHashSet(), new[] { "cat 1 room 0 slot 1", "cat 3 room 0 slot 6", "cat 2 room 0 slot 7", "cat 6 room 0 slot 12", "cat 23 room 2 slot 12" }.ToHashSet());
+
+        PlayerData._ClickTimerTimes = 10;
+        Program.Play("UIGameManager.OpenTaskList");
+        Fresh.All<NodeTaskItem>().First(n => n.GetId() == "D2").ActionReceive();
+        PlayerData._FreeFishTimes = 10;
+        Program.Play("PlayerInfo.ResetDailyTask:false", "PlayerInfo.ResetFreeFish");
+        Assert.Equal(TaskRewardTypeEnums.TaskState.UnComplete, PlayerData.LoadTaskState("D2"));
+        Assert.Equal("true", PlayerData.LoadVipClaim(3));
+        Assert.Equal(0, PlayerData._FreeFishTimes);
+        Program.Play("PlayerInfo.ResetDailyTask:true");
+        Assert.Equal("false", PlayerData.LoadVipClaim(3));
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -11,7 +11,7 @@ public class SettingTests
     public void SoundMusicCatVoiceAndLanguageChoicesTakeHold()
     {
         Fresh.Game(Fresh.Closed.Append("UIGameManager.OpenSettings").ToArray());
-        Assert.True(Onscreen.Open("_TransformSettingHud"));
+        Assert.True(Fresh.Open("_TransformSettingHud"));
         Program.Play("UISettingManager.SetSound", "UISettingManager.SetMusic");
         Assert.False(Contains.IsSoundOn || Contains.IsMusicOn);
         Assert.Equal(new[] { "_SoundOff", "_MusicOff" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });
@@ -24,13 +24,13 @@ public class SettingTests
         Assert.Equal(new[] { "_SoundOn", "_MusicOn" }, new[] { Sprite("_ImagePanelSound"), Sprite("_ImagePanelMusic") });
 
         Program.Play("UISettingManager.QuietClick");
-        Assert.True(Onscreen.Shows("QUIET"));
+        Assert.True(Fresh.Shows("QUIET"));
         Assert.Equal(2, PlayerData.LoadCatMew());
         Program.Play("UISettingManager.OpenLanguage", "UILanguageManager.ChooseLanguage:English");
-        Assert.False(Onscreen.Open("_TransformLanguageHud"));
+        Assert.False(Fresh.Open("_TransformLanguageHud"));
         Assert.Equal("English", PlayerPrefs.GetString("PlayerLanguage", ""));
         Program.Play("UISettingManager.CloseHud");
-        Assert.False(Onscreen.Open("_TransformSettingHud"));
+        Assert.False(Fresh.Open("_TransformSettingHud"));
         Assert.Empty(Engine.Errors);
     }
 }

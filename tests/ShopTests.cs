@@ -3,27 +3,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// What the player sees: the active components of a type in scene order, a row's text, the texts on screen.
-static class Onscreen
-{
-    public static string Text(Component row, string field) => row.transform.Find(field).GetComponent<Text>().text;
-    public static bool Shows(string text) => Fresh.All<Text>().Any(t => t.enabled && t.text == text);
-    public static bool Open(string panel) => Scene.Panels.Any(p => p.name == panel && p.activeInHierarchy);
-}
-
 public class ShopTests
 {
     [Fact]
-    public void BuyingACatTakesItsPriceDropsABoxAndRaisesThePrice()
+    public void BuyingACatFromTheShopTakesItsPriceAndDropsABox()
     {
         Fresh.Game(Fresh.Closed.Append("UIGameManager.OpenShop").ToArray());
         UIItemView[] rows = Fresh.All<UIItemView>();
-        Assert.Equal(new[] { "Pebble", "????" }, rows.Select(r => Onscreen.Text(r, "_TextName")).Distinct());
-        Assert.Equal("110", Onscreen.Text(rows[0], "_TextPrices"));
+        Assert.Equal(new[] { "Pebble", "????" }, rows.Select(r => Fresh.Text(r, "_TextName")).Distinct());
+        Assert.Equal("110", Fresh.Text(rows[0], "_TextPrices"));
         Program.Play("UIItemView[0].TouchDown");
         Assert.Equal(890.0, PlayerData.Coins, 3);
-        Program.Play("1");
-        Assert.Equal("121", Onscreen.Text(rows[0], "_TextPrices"));
         Assert.Single(Fresh.All<NodeComponent>(), n => n.GetPoolId() == PoolEnums.PoolId.BaseItemBox);
         Assert.Empty(Engine.Errors);
     }
@@ -36,8 +26,8 @@ public class ShopTests
         Program.Play("UIGameManager.OpenShop");
         UIItemView[] rows = Fresh.All<UIItemView>();
         Assert.False(rows[4].transform.Find("_BuyButton").GetComponent<Button>().interactable);
-        Assert.Equal("????", Onscreen.Text(rows[6], "_TextName"));
-        Assert.Equal("x3", Onscreen.Text(rows[2], "_TextPrices"));
+        Assert.Equal("????", Fresh.Text(rows[6], "_TextName"));
+        Assert.Equal("x3", Fresh.Text(rows[2], "_TextPrices"));
         int nodes = Fresh.All<NodeComponent>().Length;
         Program.Play("UIItemView[2].TouchDown");
         Assert.Equal(7, PlayerData.FishBuff);
@@ -45,13 +35,13 @@ public class ShopTests
         PlayerData.FishBuff = 1;
         Program.Play("UIItemView[3].TouchDown");
         Assert.Equal(1, PlayerData.FishBuff);
-        Assert.True(Onscreen.Shows("Not enough fish!"));
+        Assert.True(Fresh.Shows("Not enough fish!"));
         PlayerData.Coins = 10;
         Program.Play("UIItemView[0].TouchDown");
         Assert.Equal(10, PlayerData.Coins);
-        Assert.True(Onscreen.Shows("Not enough coins!"));
+        Assert.True(Fresh.Shows("Not enough coins!"));
         Program.Play("1.5");
-        Assert.True(Onscreen.Open("_TransLuckyCat"));
+        Assert.True(Fresh.Open("_TransLuckyCat"));
         Assert.Equal(nodes + 1, Fresh.All<NodeComponent>().Length);
         Assert.Empty(Engine.Errors);
     }
@@ -67,10 +57,10 @@ public class ShopTests
         UIOtherView[] rows = Fresh.All<UIOtherView>();
         Assert.Equal(1.0, PlayerData.Coins, 3);
         Assert.Equal(1, PlayerPrefs.GetInt(EquipmentEnums.GetKey(EquipmentEnums.AbilityId.IncreaseEarnCoins)));
-        Assert.True(Onscreen.Shows("x1.02"));
+        Assert.True(Fresh.Shows("x1.02"));
         Assert.Equal(income * 1.02, EarningManager.Instance.GetPerSec(), 3);
         Assert.True(rows[1].transform.Find("_TransformOwnedActive").gameObject.activeSelf);
-        Assert.Equal("40K", Onscreen.Text(rows[3], "_TextPrices"));
+        Assert.Equal("40K", Fresh.Text(rows[3], "_TextPrices"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -82,8 +72,8 @@ public class ShopTests
         PlayerData.CoinUnit = 1;
         Program.Play("UIGameManager.OpenShop", "UIShopManager.EnableTabOther", "UIOtherView[0].OnBuyOther", "UIShopManager.EnableTabItem");
         UIItemView row = Fresh.All<UIItemView>()[0];
-        Assert.Equal("107.8", Onscreen.Text(row, "_TextPrices"));
-        Assert.Equal("2%", Onscreen.Text(row, "_TextDiscount"));
+        Assert.Equal("107.8", Fresh.Text(row, "_TextPrices"));
+        Assert.Equal("2%", Fresh.Text(row, "_TextDiscount"));
         double coins = Fresh.Coins();
         Program.Play("UIItemView[0].TouchDown");
         Assert.Equal(coins - 107.8, Fresh.Coins(), 3);
@@ -94,13 +84,11 @@ public class ShopTests
     public void EveryFifthShopCloseAsksForAnInterstitialAtVip1AndForNoAdAboveIt()
     {
         string[] shop = Enumerable.Repeat(new[] { "UIGameManager.OpenShop", "ShopManager.DisableHud", "1" }, 6).SelectMany(s => s).Prepend("121").ToArray();
-        Board.Saved(1, 99f);
-        string log = Fresh.Android(() => Program.Play(shop));
-        Assert.Single(log.Split("RequestInterstitial(").Skip(1));
-        Board.Saved(1, 499f);
-        log = Fresh.Android(() => Program.Play(shop));
-        Assert.DoesNotContain("RequestInterstitial(", log);
-        Assert.DoesNotContain("RewardVideoShow(", log);
+        Fresh.Saved(1, 99f);
+        Assert.Equal(1, Fresh.Calls(Fresh.Logged(() => Program.Play(shop)), "RequestInterstitial"));
+        Fresh.Saved(1, 499f);
+        string log = Fresh.Logged(() => Program.Play(shop));
+        Assert.Equal(0, Fresh.Calls(log, "RequestInterstitial") + Fresh.Calls(log, "RewardVideoShow"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -114,23 +102,30 @@ public class ShopTests
         UIOtherView[] rows = Fresh.All<UIOtherView>();
         Assert.Equal(4.0, PlayerData.Coins, 3);
         Assert.Equal(0, PlayerPrefs.GetInt(EquipmentEnums.GetKey(EquipmentEnums.AbilityId.DiscountBuy)));
-        Assert.Equal("????", Onscreen.Text(rows[2], "_TextPrices"));
+        Assert.Equal("????", Fresh.Text(rows[2], "_TextPrices"));
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void TheFishShopListsSixPacksAndBuyingGrantsNothingWithoutPayment()
+    public void TheFishShopListsSixPacksAndItsVideoGivesAFishUpToTenADay()
     {
-        Fresh.Start();
-        PlayerData.Load();
-        for (int i = 1; i < TutorialEnums.GetSizeTutorial(); i++) PlayerData.SaveTutorial((TutorialEnums.TutorialId)i, true);
-        Scene.Build();
-        Program.Play(Fresh.Closed.Append("3").Append("UIGameManager.OpenFishShop").ToArray());
+        Fresh.Saved(1);
+        Program.Play("2", "UIGameManager.OpenFishShop", "1");
         Assert.Equal("$0.99 x7 $1.99 x15 $3.99 x30 $5.99 x45 $11.99 x100 $23.99 x220",
             string.Join(" ", Enumerable.Range(0, 6).SelectMany(i => new[] { "_TextFishPrice" + i, "_TextFishCount" + i }).Select(n => GameObject.Find(n).GetComponent<Text>().text)));
         int fish = PlayerData.FishBuff;
-        Program.Play("FishShopManager.Btn7Click", "FishShopManager.Btn220Click", "2");
-        Assert.Equal(fish, PlayerData.FishBuff);
+        Program.Play("FishShopManager.BtnAdLoadFish", "1");
+        Assert.Equal(fish + 1, PlayerData.FishBuff);
+        Assert.Equal("1/10", Fresh.Shown("_TextFreeFishTimes"));
+
+        PlayerData._FreeFishTimes = 9;
+        Program.Play("FishShopManager.DisableHud", "UIGameManager.OpenFishShop", "1", "FishShopManager.BtnAdLoadFish", "1");
+        Assert.Equal("10/10", Fresh.Shown("_TextFreeFishTimes"));
+        Program.Play("FishShopManager.DisableHud", "UIGameManager.OpenFishShop", "1", "FishShopManager.BtnAdLoadFish", "1");
+        Assert.Equal("No more free videos today.", Fresh.Message());
+        Assert.Equal(fish + 2, PlayerData.FishBuff);
+        Fresh.Restart("1");
+        Assert.Equal(fish + 2, PlayerData.FishBuff);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -13,9 +13,9 @@ public class TaskTests
         PlayerData._BuyCatsTimes = 9;
         Program.Play("UIGameManager.OpenShop", "UIItemView[0].TouchDown", "ShopManager.DisableHud", "UIGameManager.OpenTaskList");
         NodeTaskItem quest = Quest("D3");
-        Assert.Equal("10/10", Onscreen.Text(quest, "_TaskProgress"));
-        Assert.Equal("Claim", Onscreen.Text(quest, "_TextTaskState"));
-        Assert.Equal("x300", Onscreen.Text(quest, "_NumberReward"));
+        Assert.Equal("10/10", Fresh.Text(quest, "_TaskProgress"));
+        Assert.Equal("Claim", Fresh.Text(quest, "_TextTaskState"));
+        Assert.Equal("x300", Fresh.Text(quest, "_NumberReward"));
         double coins = Fresh.Coins();
         quest.ActionReceive();
         Program.Play("1");
@@ -60,7 +60,7 @@ public class TaskTests
         PlayerData.SaveLastTimeTask();
         Program.Play("pause", "resume", "UIGameManager.OpenTaskList");
         Assert.Equal(TaskRewardTypeEnums.TaskState.UnComplete, PlayerData.LoadTaskState("D2"));
-        Assert.Equal("0/10", Onscreen.Text(Quest("D2"), "_TaskProgress"));
+        Assert.Equal("0/10", Fresh.Text(Quest("D2"), "_TaskProgress"));
         Assert.Equal(0, PlayerData._ClickTimerTimes);
         Assert.Empty(Engine.Errors);
     }

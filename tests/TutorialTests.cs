@@ -1,28 +1,31 @@
 using UnityEngine;
 using Xunit;
+using static Fresh;
 using static TutorialEnums;
 
 public class TutorialTests
 {
-    [Fact]
-    public void CompletedStepSurvivesAReloadAndTheGuideResumesAfterIt()
-    {
-        Fresh.Start();
-        PlayerData.Load();
-        Engine.LoadScene(() => new GameObject("tutorial").AddComponent<TutorialManager>());
-        TutorialManager.Instance.ExecuteTutorial(TutorialId.HowToPlayGame);
-        Assert.Equal(TutorialId.HowToTouchBox, TutorialManager.Instance.GetTutorialId());
-        TutorialManager.Instance.PostCompletedTutorial(TutorialId.HowToTouchBox);
-        Engine.Quit();
+    static TutorialId Step() => TutorialManager.Instance.GetTutorialId();
 
-        Engine.Reset();
-        PlayerData.Load();
-        Engine.LoadScene(() => new GameObject("tutorial").AddComponent<TutorialManager>());
+    [Fact]
+    public void TheFirstGameGuidesBuyOpenMergeTapAndDropAndAReloadResumesAtTheStepReached()
+    {
+        Fresh.Game(Closed);
+        Assert.Equal(TutorialId.HowToTouchBox, Step());
+        Program.Play("UIGameManager.BuyCat", "2");
+        Assert.Equal(TutorialId.HowToClickBox, Step());
+        Program.Play("tap", "-1.7,-0.9", "2");
+        Assert.Equal(TutorialId.HowToMerge, Step());
+        Restart(Closed);
+        Assert.Equal(TutorialId.HowToMerge, Step());
+        Program.Play("drag", "-1.7,-0.9", "1.3,1.4", "1");
+        Assert.Equal(TutorialId.HowToClickAddMood, Step());
+        Program.Play("UnlockManager.DisableHud", "tap", At(All<NodeComponent>()[0]), "1");
+        Assert.Equal(TutorialId.HowToReduceDropTime, Step());
+        for (int i = 0; i < 11; i++) Program.Play("UIGameManager.GetReward");
+        Assert.Equal(TutorialId.NoTuTorial, Step());
+        Assert.True(TutorialManager.Instance.IsTutorialCompleted(TutorialId.HowToPlayGame));
+        Assert.Contains("box 1 room 0 slot", string.Join(" ", Nodes()));
         Assert.Empty(Engine.Errors);
-        TutorialManager tutorial = TutorialManager.Instance;
-        Assert.True(tutorial.IsTutorialCompleted(TutorialId.HowToTouchBox));
-        Assert.False(tutorial.IsTutorialCompleted(TutorialId.HowToClickBox));
-        tutorial.ExecuteTutorial(TutorialId.HowToPlayGame);
-        Assert.Equal(TutorialId.HowToClickBox, tutorial.GetTutorialId());
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static EarningTests;
 using static Fresh;
 
 public class VipTests

@@ -95,7 +95,6 @@ namespace DG.Tweening
         }
 
         public static int DOComplete(this Component target, bool withCallbacks = false) { return DOTween.ForTarget(target, true); }
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.ForTarget(target, complete); }
     }
 
     public static class TweenSettingsExtensions

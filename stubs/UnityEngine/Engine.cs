@@ -388,7 +388,7 @@ namespace UnityEngine
         {
             if (t.IsArray) return Serializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
-            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsGenericType || t.IsInterface || t.IsAbstract || typeof(Delegate).IsAssignableFrom(t)) return false;
             return t.IsValueType || t.IsDefined(typeof(SerializableAttribute), false);
         }
@@ -414,7 +414,6 @@ namespace UnityEngine
                 foreach (object x in l) n.Add(Remap(x, map));
                 return n;
             }
-            if (v is Events.UnityEventBase e) return e.Clone(x => Remap(x, map));
             return v;
         }
 

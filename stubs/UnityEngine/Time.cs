@@ -6,7 +6,7 @@ namespace UnityEngine
         private static double _time;
         public static float time { get { return (float)_time; } }
         public static float deltaTime { get; private set; }
-        public static float timeScale { get; set; } = 1f;
+        public static float timeScale { get; } = 1f;
         internal static int frameCount;
 
         internal static void Advance(float dt)
@@ -16,6 +16,6 @@ namespace UnityEngine
             frameCount++;
         }
 
-        internal static void Clear() { _time = deltaTime = 0; timeScale = 1f; frameCount = 0; }
+        internal static void Clear() { _time = deltaTime = 0; frameCount = 0; }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's UI (UnityEngine.UI): Text, Image, Button, ScrollRect and their bases; state only, nothing drawn.
-using UnityEngine.Events;
-
 namespace UnityEngine
 {
     public class UIBehaviour : MonoBehaviour { }
@@ -32,8 +30,6 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
     public class ScrollRect : UIBehaviour

@@ -106,7 +106,7 @@ public class BonusTests
         Assert.True(IsOpen("LuckyGiftManager/_TransLuckyGift"));
         UnityCallAndroid.instance.PurSucccessMessage("mergecat.bargain");
         Program.Play("1.5");
-        Assert.Equal((fish + 30).ToString(), Shown("UIGameManager/_TextFishNumber"));
+        Assert.Equal((fish + 30).ToString(), Hud("_TextFishNumber"));
         Assert.Equal(1, VipManager.Instance.LoadCurrentVipGrade());
         Assert.Empty(Engine.Errors);
     }

@@ -15,7 +15,7 @@ public class EarningTests
         Assert.Equal(before + 5 * 3600, Coins(), 6);
         // 999 cents paid, and StreamingAssets/cat.dat read back.
         Program.Play("UIGameManager.AddCoin2");
-        Assert.Equal("VIP3", Shown("UIGameManager/_TextVipGrade"));
+        Assert.Equal("VIP3", Hud("_TextVipGrade"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -27,8 +27,8 @@ public class EarningTests
         Program.Play("3");
         // A level-1 cat earns its price 100 / IncomeRadio 20 a second.
         Assert.Equal(before + 15, Coins(), 6);
-        Assert.Equal("5/s", Shown("UIGameManager/_TextProfitPerSec"));
-        Assert.Equal(ApplicationManager.Instance.AppendDoubleFromUnit(PlayerData.Coins, PlayerData.CoinUnit), Shown("UIGameManager/_TextCoins"));
+        Assert.Equal("5/s", Hud("_TextProfitPerSec"));
+        Assert.Equal(ApplicationManager.Instance.AppendDoubleFromUnit(PlayerData.Coins, PlayerData.CoinUnit), Hud("_TextCoins"));
         Assert.Empty(Engine.Errors);
     }
 
@@ -42,10 +42,10 @@ public class EarningTests
         // Counted down from the fed time, not overwritten by the tick's old zero.
         Assert.Equal(ConfigData.FishDoubleTime - 2, PlayerData.BuffTime);
         Assert.Equal(before + 2 * 25, Coins(), 6);
-        Assert.Equal("x5", Shown("UIGameManager/_TextCoinMultiple"));
+        Assert.Equal("x5", Hud("_TextCoinMultiple"));
         Program.Play((ConfigData.FishDoubleTime - 2).ToString());
         Assert.Equal(0, PlayerData.BuffTime);
-        Assert.Equal("x1", Shown("UIGameManager/_TextCoinMultiple"));
+        Assert.Equal("x1", Hud("_TextCoinMultiple"));
         before = Coins();
         Program.Play("1");
         Assert.Equal(before + 5, Coins(), 6);

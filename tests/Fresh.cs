@@ -106,7 +106,7 @@ static class Fresh
             .OrderBy(s => s).ToArray();
     }
 
-    public static string Hud(string name) => UIGameManager.Instance.transform.Find(name).GetComponent<Text>().text;
+    public static string Hud(string name) => Shown("UIGameManager/" + name);
 
     public static string Message()
     {

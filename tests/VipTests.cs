@@ -9,16 +9,16 @@ public class VipTests
     public void TheGradeFollowsTheMoneyPaidAndGivesMoreRoomOnTheNextStart()
     {
         Fresh.Game(Started);
-        Assert.Equal("VIP", Shown("UIGameManager/_TextVipGrade"));
+        Assert.Equal("VIP", Hud("_TextVipGrade"));
         // The game's test button pays 0.99: exactly VIP1's 99 cents.
         Program.Play("UIGameManager.AddCoin");
-        Assert.Equal("VIP1", Shown("UIGameManager/_TextVipGrade"));
+        Assert.Equal("VIP1", Hud("_TextVipGrade"));
         UnityCallAndroid.instance.PurSucccessMessage("removeads");
         Program.Play("UIGameManager.AddCoin");
         // 497 cents, below VIP2's 499.
         Assert.Equal(1, VipManager.Instance.LoadCurrentVipGrade());
         Program.Play("UIGameManager.AddCoin");
-        Assert.Equal("VIP2", Shown("UIGameManager/_TextVipGrade"));
+        Assert.Equal("VIP2", Hud("_TextVipGrade"));
         Restart("1");
         Assert.Equal(12 + 2, GameManager.Instance.SingleMaxroomSize);
         Assert.Empty(Engine.Errors);
@@ -55,8 +55,8 @@ public class VipTests
         Assert.Equal(0f, PlayerData._MoneyPay);
         UnityCallAndroid.instance.PurSucccessMessage("fish_7");
         Program.Play("1.5");
-        Assert.Equal((fish + 7).ToString(), Shown("UIGameManager/_TextFishNumber"));
-        Assert.Equal("VIP1", Shown("UIGameManager/_TextVipGrade"));
+        Assert.Equal((fish + 7).ToString(), Hud("_TextFishNumber"));
+        Assert.Equal("VIP1", Hud("_TextVipGrade"));
         UnityCallAndroid.instance.PurSucccessMessage("removeads");
         Restart("1");
         Assert.Equal(fish + 7, PlayerData.FishBuff);

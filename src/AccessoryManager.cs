@@ -435,10 +435,10 @@ public class AccessoryManager : Singleton<AccessoryManager>
     /// Overlap below 0.001 is ignored, so boxes that only touch edges still fit. Items with the
     /// same sprite name are skipped, which is how the moving item avoids colliding with itself.
     /// </summary>
-    public bool IsNearOthers(float width,float height,Vector2 position,string SpriteName)
+    public bool IsNearOthers(float width,float height,Vector2 position,string SpriteName,int scence = -1)
     {
         
-        List<NodeItemAccessory> list = accessoryLists[_CurrentScence];
+        List<NodeItemAccessory> list = accessoryLists[scence == -1 ? _CurrentScence : scence];
         for (int i = 0; i < list.Count; ++i)
         {
             NodeItemAccessory item = list[i];
@@ -467,6 +467,10 @@ public class AccessoryManager : Singleton<AccessoryManager>
         offinelineHours = 0;
         percentDiscount = 0;
         dropTime = 0;
+        MaxBuffAddTimesMultiple = BaseMaxBuffAddTimesMultiple;
+        MaxOfflineHours = BaseMaxOfflineHour;
+        MaxDiscount = BaseDisCount;
+        MaxReduceDropTime = BaseMaxReduceDropTime;
         // Looks lists up by index 0..Count-1, so the scene keys must stay 0, 1, 2 with no gaps.
         for (int i = 0; i < accessoryLists.Count; ++i)
         {
@@ -767,11 +771,11 @@ public class AccessoryManager : Singleton<AccessoryManager>
                 yPosition = UnityEngine.Random.Range(YMinPoi, YMaxPoi);
                 componentNode.SetEnable(_CurrentScence == _ItemData.scene);
             }
-            // Draws new random cells until the item fits. The loop only ends when a free cell is
-            // found.
+            // Draws new random cells until the item fits among the items of the scene it goes to.
+            // The loop only ends when a free cell is found.
             while (IsNearOthers(componentNode.Width(),componentNode.Height(),
                 new Vector2(GetRealXPosition(xPosition,componentNode.XSize()),GetRealYPosition(yPosition,componentNode.YSize())),
-                componentNode.GetSpriteName()))
+                componentNode.GetSpriteName(), _ItemData.IsVip() ? (vipfrom == -1 ? _CurrentScence : vipfrom) : _ItemData.scene))
             {
                  xPosition = UnityEngine.Random.Range(XMinPoi, XMaxPoi);
                 yPosition = UnityEngine.Random.Range(YMinPoi, YMaxPoi);

@@ -256,6 +256,7 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
     public void WatchAd()
     {
         PlayerData.FishBuff += 2;
+        PlayerData.SaveFishBuff();
         UnityCallAndroid.instance.Bonus(2, 5);
         FxFish();
         UnityCallAndroid.instance.StatisticsAccumulateEvent("Login_Ad_Event", "login", "login");

@@ -45,8 +45,6 @@ public class FxAccessory : MonoBehaviour
 
     public void ReturnPools()
     {
-        // This destroys the object duration seconds after the wait, so removal takes about twice
-        // duration in all.
-        Destroy(gameObject, duration);
+        Destroy(gameObject);
     }
 }

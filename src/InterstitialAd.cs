@@ -15,6 +15,7 @@ public class InterstitialAd : MonoBehaviour
     }
     private void OnDestroy()
     {
+        Timing.KillCoroutines(InterstitialCoroutineHandle);
     }
     void InitCoroutineHandle()
     {
@@ -26,7 +27,7 @@ public class InterstitialAd : MonoBehaviour
         if (pauseStatus)
         {
             Timing.KillCoroutines(InterstitialCoroutineHandle);
-        }else
+        }else if (UnityCallAndroid.instance._IsShowInsternalAd3Minute)
         {
             InitCoroutineHandle();
         }

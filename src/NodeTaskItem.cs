@@ -178,12 +178,12 @@ public class NodeTaskItem : MonoBehaviour
                 GameActionManager.Instance.InstanceFxCoins(Vector3.zero, UIGameManager.Instance.GetPositionHubCoins(), 10,
                     () =>
                     {
-                        // Coins are added only when the coin effect finishes, so the refresh event
-                        // posted just below runs before the balance changes.
+                        // Coins are added only when the coin effect finishes, and the HUD is
+                        // refreshed once they are.
                         Helper.AddValue(ref PlayerData.Coins, ref PlayerData.CoinUnit, value, unit);
                         PlayerData.SaveCoins();
+                        this.PostActionEvent(ActionEnums.ActionID.RefreshUICoins);
                     });
-                this.PostActionEvent(ActionEnums.ActionID.RefreshUICoins);
             }
             else if (_Data.Reward_Type == TaskRewardTypeEnums.RewardType.Fish)
             {

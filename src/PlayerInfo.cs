@@ -367,8 +367,8 @@ public class PlayerInfo : Singleton<PlayerInfo>
     public void OfflineEarning()
     {
 
-        // DateTime.Parse throws if the stored text is empty or not a valid date.
-        DateTime _lastOnlineTime = DateTime.Parse(PlayerData._LastTimeOnline);
+        // An empty stored text (an imported record with no last-online time) counts as now.
+        DateTime _lastOnlineTime = PlayerData._LastTimeOnline == string.Empty ? Helper.GetUtcTime() : DateTime.Parse(PlayerData._LastTimeOnline);
 
         DateTime _Now = Helper.GetUtcTime();
 
@@ -533,12 +533,8 @@ public class PlayerInfo : Singleton<PlayerInfo>
     //取得在線資料
     public void SetPlayerInfoDataFormHttp()
     {
-        // Debug_Param overwrites PlayerInfoData before any value is read, so every restore uses
-        // the values it sets.
         PlayerData.SaveFirstLaunch();
 
-
-        Debug_Param();
 
         PlayerData.SaveFirstLaunchTime(PlayerInfoData.GetInstance().FirstLaunchTime);
 

@@ -101,4 +101,27 @@ public class AccessoryTests
         Assert.Equal(new[] { 2, 2, 2, 2, 1 }, new[] { "1", "2", "3", "4", "5" }.Select(PlayerData.LoadItemShopAccessory));
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void AnItemOfAnotherRoomKeepsItsSavedCellAndARecoveredVipItemGivesBackItsRaisedCap()
+    {
+        Fresh.Saved(11);
+        foreach (string id in new[] { "1", "7" })
+        {
+            PlayerData.SaveItemShopAccessory(id, 2);
+            PlayerData.SaveItemShopAccessoryPoi(id, 0, 0);
+        }
+        PlayerData.SaveItemShopAccessory("11", 1);
+        Fresh.Restart(Fresh.Closed);
+        NodeItemAccessory item = Engine.Objects.Select(g => g.GetComponent<NodeItemAccessory>()).First(n => n != null && n.GetID() == "7");
+        Assert.Equal((0, 0), (item.GetX(), item.GetY()));
+
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("11").PutAction();
+        Assert.Equal("3/10", Fresh.Text(UIAccessoryManager.Instance.GridObj.transform, "_TextBuffTime"));
+        Program.Play("UIGameManager.OpenAccessoryShop");
+        Row("11").PutAction();
+        Assert.Equal("1/8", Fresh.Text(UIAccessoryManager.Instance.GridObj.transform, "_TextBuffTime"));
+        Assert.Empty(Engine.Errors);
+    }
 }

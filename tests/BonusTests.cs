@@ -21,8 +21,8 @@ public class BonusTests
         Assert.True(IsOpen("DailyBonusManager/_TransformDailyBonus"));
         Assert.Equal(2, PlayerData._ClameDailyBonus);
         Assert.Equal(GameConfig.Initial_Fish + 2, PlayerData.FishBuff);
-        // A video on the panel (the first tap asks for one) gives two more, kept once its fish effect has played.
-        Program.Play("DailyBonusManager.LoadAd", "1", "DailyBonusManager.LoadAd", "2");
+        // A video on the panel (the first tap asks for one) gives two more, kept even by a quit before its fish effect has played.
+        Program.Play("DailyBonusManager.LoadAd", "1", "DailyBonusManager.LoadAd", "0.5");
         Restart("1");
         Assert.Equal(GameConfig.Initial_Fish + 4, PlayerData.FishBuff);
         Assert.Empty(Engine.Errors);

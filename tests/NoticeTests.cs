@@ -76,14 +76,21 @@ public class NoticeTests
     }
 
     [Fact]
-    public void AfterAResumeAnInterstitialIsAskedForEachMinuteUnlessAdsAreRemovedOrTheGradeIsAboveVip1()
+    public void OnceTheDeviceTurnsItOnAnInterstitialIsAskedForEachMinuteAfterAResumeUntilItsObjectGoesUnlessAdsAreRemovedOrTheGradeIsAboveVip1()
     {
-        // The ad service's only trace is the stand-in activity's log of the call.
+        // The ad service's only trace is the stand-in activity's log of the call; the device's message turns the timed ad on.
         string log = Logged(() => Fresh.Game(Started.Concat(new[] { "pause", "resume", "121" }).ToArray()));
-        Assert.Equal(2, Calls(log, "RequestInterstitial"));
-        UnityCallAndroid.instance.PurSucccessMessage("removeads");
+        Assert.Equal(0, Calls(log, "RequestInterstitial"));
+        UnityCallAndroid.instance.ShowInsternalAd3Minute("true");
+        Assert.Equal(2, Calls(Logged(() => Program.Play("pause", "resume", "121")), "RequestInterstitial"));
+        Object.Destroy(Find<InterstitialAd>("InterstitialAd").gameObject);
         Assert.Equal(0, Calls(Logged(() => Program.Play("61")), "RequestInterstitial"));
+        Fresh.Game(Started);
+        UnityCallAndroid.instance.ShowInsternalAd3Minute("true");
+        UnityCallAndroid.instance.PurSucccessMessage("removeads");
+        Assert.Equal(0, Calls(Logged(() => Program.Play("pause", "resume", "61")), "RequestInterstitial"));
         Fresh.Saved(1, 499f);
+        UnityCallAndroid.instance.ShowInsternalAd3Minute("true");
         Assert.Equal(0, Calls(Logged(() => Program.Play("pause", "resume", "61")), "RequestInterstitial"));
         Assert.Empty(Engine.Errors);
     }

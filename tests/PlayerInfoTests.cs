@@ -20,7 +20,14 @@ public class PlayerInfoTests
     public void TheImportRestoresItsRecordAndTheResetsStartTheDaysQuestsAndFreeFishOver()
     {
         Fresh.Game(Fresh.Started);
-        Program.Play("PlayerInfo.SetPlayerInfoDataFormHttp");
+        double coins = Fresh.Coins();
+        Program.Play("PlayerInfo.GetPlayerInfo", "UIGameManager.BuyCat", "PlayerInfo.SetPlayerInfoDataFormHttp");
+        Fresh.Restart();
+        Assert.Equal((coins, 0), (Fresh.Coins(), PlayerData._BuyCatsTimes));
+
+        // The test record, whose last-online time is empty.
+        Program.Play("PlayerInfo.Debug_Param", "PlayerInfo.SetPlayerInfoDataFormHttp", "PlayerInfo.OfflineEarning");
+        Assert.Empty(Engine.Errors);
         Fresh.Restart(Fresh.Closed);
         Assert.Equal((3325, 24, 3), (PlayerData.FishBuff, PlayerData.LastLevelUnlocked, VipManager.Instance.LoadCurrentVipGrade()));
         Assert.Subset(Fresh.Nodes().ToHashSet(), new[] { "cat 1 room 0 slot 1", "cat 3 room 0 slot 6", "cat 2 room 0 slot 7", "cat 6 room 0 slot 12", "cat 23 room 2 slot 12" }.ToHashSet());

@@ -20,6 +20,7 @@ public class TaskTests
         quest.ActionReceive();
         Program.Play("1");
         Assert.InRange(Fresh.Coins() - coins, 300, 310);
+        Assert.Equal(ApplicationManager.Instance.AppendDoubleFromUnit(PlayerData.Coins, PlayerData.CoinUnit), Fresh.Hud("_TextCoins"));
         Assert.Equal(TaskRewardTypeEnums.TaskState.Claimed, PlayerData.LoadTaskState("D3"));
         Assert.DoesNotContain(quest, Fresh.All<NodeTaskItem>());
         coins = Fresh.Coins();
@@ -43,6 +44,10 @@ public class TaskTests
         Program.Play("UIGameManager.OpenTaskList", "TaskManager.BtnChangeTab:false");
         Quest("A1").ActionReceive();
         Assert.Equal(1, PlayerData.LoadItemShopAccessory("3"));
+        // Its effect shows for its two seconds.
+        Assert.Single(Fresh.All<FxAccessory>());
+        Program.Play("2.1");
+        Assert.Empty(Fresh.All<FxAccessory>());
         Program.Play("TaskManager.BtnChangeTab:true");
         Quest("D2").ActionReceive();
         Assert.Equal(fish + 2, PlayerData.FishBuff);

@@ -28,7 +28,7 @@ public class AccessoryNotice : Singleton<AccessoryNotice>, IDialog
         Singleton<GameManager>.Instance.DisableTouch();
         // Killing the earlier timer first stops a repeat call from closing the popup twice.
         Timing.KillCoroutines(_CorHandlerDisappear);
-        // Touch stays disabled until the timer runs and DisableHud restores it.
+        // Touch stays disabled until DisableHud restores it, from the timer or an earlier close.
         _CorHandlerDisappear = Timing.RunCoroutine(Disappear());
 
         Debug.Log("------AccessoryNotice------");
@@ -38,6 +38,7 @@ public class AccessoryNotice : Singleton<AccessoryNotice>, IDialog
 
     public void DisableHud()
     {
+        Timing.KillCoroutines(_CorHandlerDisappear);
         if(_TransAccessory.gameObject.activeSelf)
         {
             _TransAccessory.gameObject.SetActive(false);

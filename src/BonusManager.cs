@@ -154,10 +154,11 @@ public class BonusManager : Singleton<BonusManager>, IDialog
         
         int lastLevel = PlayerData.LastLevelUnlocked;
 
-        if (lastLevel >= _ShowNode && !IsReady)
+        if (lastLevel >= _ShowNode && HandleStateInteractUI == null)
         {
 
-            // Runs while IsReady is false; InitState sets IsReady through OnInteractUI(true).
+            // Runs once: InitState registers the handler and sets IsReady through
+            // OnInteractUI(true); later the SetStateInteractUI event alone sets IsReady.
             InitState(_FirstShow ? false : true);
         }
         
@@ -310,6 +311,7 @@ public class BonusManager : Singleton<BonusManager>, IDialog
                 if (!Singleton<GameManager>.Instance.IsFreeIndexGrid(-1))
                 {
                     Singleton<ApplicationManager>.Instance.AlertNoMorePark();
+                    return;
                 }
                 
                 break;

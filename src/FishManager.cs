@@ -33,6 +33,12 @@ public class FishManager : Singleton<FishManager>,IDialog
         OnInteractUI(true);
     }
 
+    protected override void OnDestroy()
+    {
+        UnRegisterAction();
+        base.OnDestroy();
+    }
+
     private void RegisterAction()
     {
         // The payload is unboxed to bool; any other type throws.

@@ -253,7 +253,7 @@ public class GameManager : Singleton<GameManager>
                 }
                 // Leveling up may move the cat to another room. Refuse the merge when that target
                 // room has no free slot, because ChangeCatScence would then receive index -1.
-                if (ChangeScence(_NodeComponentInDrag.GetLevel() + 1) && !IsFreeIndexGrid(_NodeComponentInDrag.GetLevel() + 1))
+                if (_NodeComponentMerge.GetLevel() == _NodeComponentInDrag.GetLevel() && ChangeScence(_NodeComponentInDrag.GetLevel() + 1) && !IsFreeIndexGrid(_NodeComponentInDrag.GetLevel() + 1))
                 {
                     ApplicationManager.InstanceAwake().AlertNoMorePark();
                 }
@@ -1114,6 +1114,10 @@ public class GameManager : Singleton<GameManager>
         if (_AnimationCoin != null && _AnimationCoin.isPlaying)
         {
             _AnimationCoin.Stop();
+        }
+        if (_AnimationCoin != null)
+        {
+            _AnimationCoin.Play();
         }
     }
     public void SetNewUnlockCat()

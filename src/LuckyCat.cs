@@ -19,6 +19,11 @@ public class LuckyCat : MonoBehaviour {
 		InitChangeIcon ();
 	}
 
+	void OnDestroy()
+	{
+		Timing.KillCoroutines (_ChangeIcon);
+	}
+
 	private void InitChangeIcon()
 	{
 		// Killing the old handle keeps only one blink loop per cat.

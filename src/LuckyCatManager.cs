@@ -32,6 +32,7 @@ public class LuckyCatManager : Singleton<LuckyCatManager>,IDialog {
 	/// </summary>
 	public void DisableHud()
 	{
+		Timing.KillCoroutines (_CorHandlerDisappear);
 		if(_TransLuckyCat.gameObject.activeSelf) _TransLuckyCat.gameObject.SetActive(false);
 		Singleton<ApplicationManager>.InstanceAwake ().DisableDialog ();
 		GameManager.Instance.EnableTouch ();

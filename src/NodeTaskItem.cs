@@ -114,6 +114,7 @@ public class NodeTaskItem : MonoBehaviour
             PlayerData.SaveTaskState(_Data.ID, _State);
             _TextTaskState.text = "Go";
             _ImgActionBg.sprite = _SpGo;
+            _ButtonRecive.interactable = true;
         }
 
         _TaskProgress.text = progress + "/" + _Data.Target;

@@ -81,6 +81,7 @@ public class ShopManager : Singleton<ShopManager>, IDialog
             }
             // While the count is 4 or more, the counter is not incremented, even when the
             // 120-second wait blocks the ad.
+            _InteractShop = false;
             return;
         }
         else

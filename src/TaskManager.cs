@@ -250,7 +250,7 @@ public class TaskManager : Singleton<TaskManager>, IDialog
                 }
             }
 
-            RefreshTaskRemain();
+            RefreshData();
             SortData();
 
             VipManager.Instance.ResetVipClaim();

@@ -32,6 +32,7 @@ public class TaskNoticeManager : Singleton<TaskNoticeManager>, IDialog
 
     public void DisableHud()
     {
+        Timing.KillCoroutines(_CorHandlerDisappear);
         if (_TransTaskNotice.gameObject.activeSelf)
         {
             _TransTaskNotice.gameObject.SetActive(false);

@@ -160,6 +160,7 @@ public class UIFishManager : MonoBehaviour
             _TextBuffTime.text = Helper.ConvertToTime(time);
             buffTime = time;
             UpdateTimeProgress();
+            UpdateFishEnable();
         }
     }
 

@@ -72,9 +72,7 @@ public class UIFishShopManager : MonoBehaviour {
 		ResetFreeFish();
 		UpdateFreeFishTimes();
 		InitAd();
-		// Setting this to zero after InitAd means the retry branch in Update never runs, because
-		// _CurrentRequestTime starts at zero and must be below it.
-		MaxRequestTime = 0;
+		_CurrentRequestAd = MaxTimeRequestAd;
 	}
 
 	public void ResetFreeFish()
@@ -313,6 +311,8 @@ public class UIFishShopManager : MonoBehaviour {
 	void OnApplicationPause(bool pauseStatus) {
 		if (!pauseStatus) {
 			ResetFreeFish();
+			UpdateFreeFishTimes();
+			InitAd();
 		} 
 	}
 

@@ -130,6 +130,7 @@ public class UIShopAccessoryManager:MonoBehaviour
         _StorageDatas.Add(purchaseItem);
         purchaseItem.SetStateId(LoadItemProperty(PlayerData.LoadItemShopAccessory(purchaseItem.GetID())));
         SortAction();
+        UpdateSize();
     }
     public void RealPurchase(ShopAccessoryItem _itemDataShop)
     {
@@ -320,6 +321,7 @@ public class UIShopAccessoryManager:MonoBehaviour
         unlockItem.SetStateId(AccessStateEnums.StateId.Recover);
         PlayerData.SaveItemShopAccessory(unlockItem.GetID(), (int)AccessStateEnums.StateId.Recover);
         SortAction();
+        UpdateSize();
     }
     public void IsStorageEmpty()
     {

@@ -46,10 +46,10 @@ public class UpgradeUImanager : MonoBehaviour
         _FxUpgrade.gameObject.SetActive(true);
         if (_IconUpgradeItem != null)
         {
-            // Resets the scale and completes any running tween before starting a new pop-in, so
+            // Completes any running tween, then resets the scale before starting a new pop-in, so
             // reopening the dialog always animates from 0 to 1 in 0.2s.
-            _IconUpgradeItem.transform.localScale = Vector3.zero;
             _IconUpgradeItem.transform.DOComplete();
+            _IconUpgradeItem.transform.localScale = Vector3.zero;
             _IconUpgradeItem.transform.DOScale(1f, 0.2f).SetEase(Ease.OutBack);
         }
         // Disables fish payment when the balance is below the price; e.g. a balance of 0 against a

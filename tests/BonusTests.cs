@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Fresh;
@@ -57,6 +58,19 @@ public class BonusTests
         Assert.True(IsOpen("WheelLuckyManager/_TransformWheelLucky"));
         Program.Play("WheelLuckyManager.DisableHud", "tap", "0,0");
         Assert.True(IsOpen("WheelLuckyManager/_TransformWheelLucky"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TheBonusBoxOnAFullBoardIsRefusedWithAnAlertAndNoVideo()
+    {
+        Fresh.Saved(1, Enumerable.Range(0, 12).Select(i => (0, i, 1)).ToArray());
+        UnityCallAndroid.instance.UnityRewardVideoIsLoad();
+        Program.Play("0.1", "BonusManager.EnableBonusManager");
+        Assert.Equal("Bonus_RandomBox", Find<SpriteRenderer>("_TransformBonusHud/_IconReward").sprite.name);
+        string log = Logged(() => Program.Play("UIBonusManager.WatchAdsForReward", "1"));
+        Assert.Equal("No free space for another cat!", Message());
+        Assert.Equal(0, Calls(log, "RewardVideoShow"));
         Assert.Empty(Engine.Errors);
     }
 

@@ -55,6 +55,10 @@ public class NoticeTests
         Program.Play("2");
         Assert.False(Fresh.Open("_TransTaskNotice"));
         Assert.True(IsOpen("UIGameManager/_BtnTask"));
+
+        // Closed early, the notice's timer closes no panel opened after it.
+        Program.Play("TaskNoticeManager.EnableHud", "TaskNoticeManager.DisableHud", "UIGameManager.OpenSettings", "3");
+        Assert.True(Fresh.Open("_TransformSettingHud"));
         Assert.Empty(Engine.Errors);
     }
 

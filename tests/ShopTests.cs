@@ -117,15 +117,18 @@ public class ShopTests
         Program.Play("FishShopManager.BtnAdLoadFish", "1");
         Assert.Equal(fish + 1, PlayerData.FishBuff);
         Assert.Equal("1/10", Fresh.Shown("_TextFreeFishTimes"));
+        // Left open, the shop asks for the next video within a minute.
+        Program.Play("61", "FishShopManager.BtnAdLoadFish", "1");
+        Assert.Equal(fish + 2, PlayerData.FishBuff);
 
         PlayerData._FreeFishTimes = 9;
         Program.Play("FishShopManager.DisableHud", "UIGameManager.OpenFishShop", "1", "FishShopManager.BtnAdLoadFish", "1");
         Assert.Equal("10/10", Fresh.Shown("_TextFreeFishTimes"));
         Program.Play("FishShopManager.DisableHud", "UIGameManager.OpenFishShop", "1", "FishShopManager.BtnAdLoadFish", "1");
         Assert.Equal("No more free videos today.", Fresh.Message());
-        Assert.Equal(fish + 2, PlayerData.FishBuff);
+        Assert.Equal(fish + 3, PlayerData.FishBuff);
         Fresh.Restart("1");
-        Assert.Equal(fish + 2, PlayerData.FishBuff);
+        Assert.Equal(fish + 3, PlayerData.FishBuff);
         Assert.Empty(Engine.Errors);
     }
 }

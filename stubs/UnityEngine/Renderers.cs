@@ -22,6 +22,7 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public void Stop() { isPlaying = false; }
+        public void Play() { isPlaying = true; }
     }
 
     public class Animator : Behaviour

@@ -207,8 +207,6 @@ public class TaskManager : Singleton<TaskManager>, IDialog
         // The reset waits a full 24 hours after the last reset, not until the next calendar day.
         if (iosHour >= 24f)
         {
-            _taskRemain = 0;
-
             // The timestamp is saved before the rows are rebuilt, so a repeat call right after
             // does nothing.
             PlayerData._LastTimeDailyTask = Helper.GetUtcTimeString();
@@ -239,19 +237,12 @@ public class TaskManager : Singleton<TaskManager>, IDialog
 
             for (int i = 0; i < _QusetDailyDatas.Count; i++)
             {
-                // ResetState clears the counters before UpdateProgress, so every daily row comes
-                // back as "Go".
+                // ResetState clears the counters, so RefreshData below brings every daily row
+                // back as "Go" and recounts the remaining and claimable rows.
                 _QusetDailyDatas[i].ResetState();
-                _QusetDailyDatas[i].UpdateProgress();
-
-                if (_QusetDailyDatas[i].LoadIsUnComplete())
-                {
-                    _taskRemain++;
-                }
             }
 
             RefreshData();
-            SortData();
 
             VipManager.Instance.ResetVipClaim();
         }

@@ -43,7 +43,7 @@ public class BonusManager : Singleton<BonusManager>, IDialog
         
         // True when the player already had the level at startup; Update passes the inverse to
         // InitState, so such a player first waits out a hidden period.
-        _FirstShow = lastLevel >= _ShowNode;
+        _UnlockedAtStart = lastLevel >= _ShowNode;
 
     }
 
@@ -147,7 +147,7 @@ public class BonusManager : Singleton<BonusManager>, IDialog
     [SerializeField]
     private SpriteRenderer _IconReward;
     
-    private bool _FirstShow;
+    private bool _UnlockedAtStart;
 
     private void Update()
     {
@@ -159,7 +159,7 @@ public class BonusManager : Singleton<BonusManager>, IDialog
 
             // Runs once: InitState registers the handler and sets IsReady through
             // OnInteractUI(true); later the SetStateInteractUI event alone sets IsReady.
-            InitState(_FirstShow ? false : true);
+            InitState(_UnlockedAtStart ? false : true);
         }
         
         // Taps are ignored while the icon is hidden or the wheel or bonus dialog is open.

@@ -23,7 +23,7 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
     public Sprite[] _SpFishs;
 
     private float time;
-    private Sequence s;
+    private Sequence _ShakeSequence;
 
     public void EnableHud()
     {
@@ -38,23 +38,23 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
 
     public void InitData()
     {
-        int idLogNode = PlayerData._ClameDailyBonus;
+        int claimCount = PlayerData._ClameDailyBonus;
         // Maps the claim counter onto a day of 1..7, e.g. 1→1, 7→7, 8→1, 14→7. A counter of 0
         // gives 0, because C# % keeps the sign of -1.
-        today = (idLogNode - 1) % 7 + 1;
+        today = (claimCount - 1) % 7 + 1;
         // After the first week, entries 7..13 are used instead of 0..6, so dailyBonusItems needs
         // at least 14 entries.
-        int endFishCount = idLogNode > 7 ? 7 : 0;
+        int startIndex = claimCount > 7 ? 7 : 0;
 
         Debug.Log("today:" + today);
-        for (int i = endFishCount;i < endFishCount + 7; i++)
+        for (int i = startIndex;i < startIndex + 7; i++)
         {
-            if (endFishCount > 0)
+            if (startIndex > 0)
             {
-                _DailyNodes[i-endFishCount].InitData(_DailyData.dailyBonusItems[i],today,i+1-endFishCount);
+                _DailyNodes[i-startIndex].InitData(_DailyData.dailyBonusItems[i],today,i+1-startIndex);
                 // Sprites are indexed by slot position, so the same seven fish icons serve both
                 // weeks.
-                _DailyNodes[i-endFishCount].InitFishIcon(_SpFishs[i-endFishCount]);
+                _DailyNodes[i-startIndex].InitFishIcon(_SpFishs[i-startIndex]);
             }
             else
             {
@@ -64,7 +64,7 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
                     // casts to 0. In that case the matching entry seven places later is shown as
                     // fish instead.
                     if (((int)LoadItemProperty(PlayerData.LoadItemShopAccessory(_DailyData.dailyBonusItems[i].Value+string.Empty)) == 0 ||
-                        (today != (i + 1) && idLogNode <= 7)))
+                        (today != (i + 1) && claimCount <= 7)))
                     {
                         _DailyNodes[i].InitData(_DailyData.dailyBonusItems[i],today,i + 1);
                         // FindIcon sets _AccessoryName as a side effect. Arguments are evaluated
@@ -74,7 +74,7 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
                     else
                     {
                         _DailyNodes[i].InitData(_DailyData.dailyBonusItems[i+7],today,i + 1);
-                        _DailyNodes[i-endFishCount].InitFishIcon(_SpFishs[i]);
+                        _DailyNodes[i-startIndex].InitFishIcon(_SpFishs[i]);
                     }
                 }
                 else
@@ -148,13 +148,13 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
     public string FindIcon(string Id)
     {
         var icon = string.Empty;
-        ItemAccessoryData[] testDatas = _GroupData.LoadItemAccessory();
-        for (int i = 0; i < testDatas.Length; i++)
+        ItemAccessoryData[] accessoryDatas = _GroupData.LoadItemAccessory();
+        for (int i = 0; i < accessoryDatas.Length; i++)
         {
-            if (testDatas[i].ID == Id)
+            if (accessoryDatas[i].ID == Id)
             {
-                icon = testDatas[i].image;
-                _AccessoryName = testDatas[i].aname;
+                icon = accessoryDatas[i].image;
+                _AccessoryName = accessoryDatas[i].aname;
             }
         }
         return icon;
@@ -181,9 +181,9 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
     public void PlayAccessoryFx(Sprite IconSp)
     {
         // A fresh copy is made on every call rather than taken from the pool.
-        GameObject newbeFx = Instantiate(_FxAccessory.gameObject, _CanvasAccessoryHub);
-        newbeFx.GetComponent<Image>().sprite = IconSp;
-        newbeFx.gameObject.SetActive(true);
+        GameObject accessoryFx = Instantiate(_FxAccessory.gameObject, _CanvasAccessoryHub);
+        accessoryFx.GetComponent<Image>().sprite = IconSp;
+        accessoryFx.gameObject.SetActive(true);
         _TransClose.gameObject.SetActive(true);
     }
 
@@ -212,26 +212,26 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
     public void loadAnim()
     {
         // Prevents stacking a second looping sequence while one is running.
-        if (ReferenceEquals(null, s) == false && s.IsPlaying())
+        if (ReferenceEquals(null, _ShakeSequence) == false && _ShakeSequence.IsPlaying())
             return;
 
         // One loop is 1 s: 0.5 s to -3° then 0.5 s to +3°, repeated forever.
         time = 0.5f;
-        s = DOTween.Sequence();
-        s.Insert(0, _TransAdShake.DORotate(new Vector3(0, 0, -3), time, RotateMode.Fast));
-        s.Insert(time, _TransAdShake.DORotate(new Vector3(0, 0, 3), time, RotateMode.Fast));
-        s.SetEase(Ease.Linear);
-        s.SetLoops(-1);
-        s.Play();
+        _ShakeSequence = DOTween.Sequence();
+        _ShakeSequence.Insert(0, _TransAdShake.DORotate(new Vector3(0, 0, -3), time, RotateMode.Fast));
+        _ShakeSequence.Insert(time, _TransAdShake.DORotate(new Vector3(0, 0, 3), time, RotateMode.Fast));
+        _ShakeSequence.SetEase(Ease.Linear);
+        _ShakeSequence.SetLoops(-1);
+        _ShakeSequence.Play();
     }
 
     public void StopAnim()
     {
-        if (ReferenceEquals(null, s) == false)
+        if (ReferenceEquals(null, _ShakeSequence) == false)
         {
             // Kill(false) does not complete the tween, so the button stays at whatever angle it
             // had.
-            s.Kill(false);
+            _ShakeSequence.Kill(false);
         }
     }
 

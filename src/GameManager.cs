@@ -1007,7 +1007,6 @@ public class GameManager : Singleton<GameManager>
     /// </summary>
     public bool LoadItemIsFree(int scenceIndex, int index)
     {
-        bool checkIsFree = false;
         if (scenceIndex == 0)
         {
             return ReferenceEquals(_ItemNode[index], null);
@@ -1020,7 +1019,7 @@ public class GameManager : Singleton<GameManager>
         {
             return ReferenceEquals(_ItemNodeScence3[index], null);
         }
-        return checkIsFree;
+        return false;
     }
     //spawn may item config, spawn cat config
     public void SetBaseItemGrid(ItemNodeData itemNodeData, Vector3 position, int scenceIndex, int index, bool isReadFile = false)
@@ -1331,10 +1330,10 @@ public class GameManager : Singleton<GameManager>
 
     /// <summary>
     /// Merge-target lookup. It ignores boxes and the dragged node itself, and a node of the same
-    /// level beats any closer node of another level. selfPoi is read for its level once a node is
+    /// level beats any closer node of another level. selfNode is read for its level once a node is
     /// in range, so callers pass the dragged node.
     /// </summary>
-    public int GetIndexWithPosition(Vector3 Poi, NodeComponent selfPoi = null)
+    public int GetIndexWithPosition(Vector3 Poi, NodeComponent selfNode = null)
     {
         NodeComponent[] currentData = GetCurrentData();
 
@@ -1344,13 +1343,13 @@ public class GameManager : Singleton<GameManager>
         for (int i = 0; i < currentData.Length; i++)
         {
             if (ReferenceEquals(currentData[i], null) || currentData[i].GetPoolId() != PoolEnums.PoolId.BaseItemGrid 
-                || (!ReferenceEquals(selfPoi, null) && currentData[i].GetId() == selfPoi.GetId()))
+                || (!ReferenceEquals(selfNode, null) && currentData[i].GetId() == selfNode.GetId()))
             {
                 continue;
             }
             if (Magnitude(Poi, currentData[i].GetPosition()) < _HeightOffset)
             {
-                if (currentData[i].GetLevel() == selfPoi.GetLevel())
+                if (currentData[i].GetLevel() == selfNode.GetLevel())
                 {
                     nodeCacheSameLevel.Add(currentData[i]);
                     continue;
@@ -1738,7 +1737,7 @@ public class GameManager : Singleton<GameManager>
 
     public List<Vector3> GetRandomBox()
     {
-        List<Vector3> tfTotal = new List<Vector3>();
+        List<Vector3> positions = new List<Vector3>();
         for (int i = 0; i < SingleMaxroomSize; i++)
         {
             NodeComponent node1 = _ItemNode[i];
@@ -1748,11 +1747,11 @@ public class GameManager : Singleton<GameManager>
             }
             if (node1.GetPoolId() == PoolEnums.PoolId.BaseItemBox)
             {
-                tfTotal.Add(node1.GetPosition());
-                return tfTotal;
+                positions.Add(node1.GetPosition());
+                return positions;
             }
         }
-        return tfTotal;
+        return positions;
     }
 
     public List<Transform> GetRandomCat()

@@ -63,24 +63,24 @@ public class UIEquipmentManager : Singleton<UIEquipmentManager>
     {
         int size = EquipmentIconData.GetSize();
         // Icons are laid out along x from the origin, _OffSetDistance apart.
-        Vector3 poiTransform = Vector.Vector3Zero;
+        Vector3 iconPosition = Vector.Vector3Zero;
         for (int i = 0; i < size; i++)
         {
-            GameObject g = Instantiate(_EquipmentPrefab.gameObject, _EquipmentTransformGrid);
-            g.transform.localPosition = poiTransform;
-            poiTransform.x += _OffSetDistance;
+            GameObject iconObject = Instantiate(_EquipmentPrefab.gameObject, _EquipmentTransformGrid);
+            iconObject.transform.localPosition = iconPosition;
+            iconPosition.x += _OffSetDistance;
             AbilityId id = EquipmentIconData.GetId(i);
             // Dictionary.Add throws if two icons map to the same key.
-            _IconTransform.Add(GetKey(id), g.transform);
+            _IconTransform.Add(GetKey(id), iconObject.transform);
             // Shown as a multiplier, e.g. percent 0.25 → "x1.25". The value is read at Awake time;
             // later changes arrive only through the event.
             float value = Singleton<EquipmentManager>.Instance.GetPercents(id) + 1;
-            Text text = g.GetComponentInChildren<Text>();
+            Text text = iconObject.GetComponentInChildren<Text>();
             if (text != null)
             {
                 text.text = $"x{(value).ToString("0.00")}";
             }
-            Image icon = g.GetComponent<Image>();
+            Image icon = iconObject.GetComponent<Image>();
             if (icon != null)
             {
                 icon.sprite = EquipmentIconData.GetIcon(id);

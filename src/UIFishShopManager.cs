@@ -49,7 +49,7 @@ public class UIFishShopManager : MonoBehaviour {
 
 
 	private float time;
-	private Sequence s;
+	private Sequence _WobbleSequence;
 
 	private CoroutineHandle _HandleShine;
 	float _CurrentProcessTimeShowFishFree;
@@ -79,13 +79,13 @@ public class UIFishShopManager : MonoBehaviour {
 	{
 		// The stored time is the last daily reset. For example, a reset at 10:00 yesterday and
 		// 11:00 now gives 25 hours, so the free-fish counter returns to zero.
-		DateTime FirstTime = DateTime.Parse(PlayerData.LoadFreeFishAdTimes());
-		DateTime SecondTime = Helper.GetUtcTime();
-		double ts = (SecondTime - FirstTime).TotalHours;
-		double tss = (SecondTime - FirstTime).TotalSeconds;
+		DateTime lastResetTime = DateTime.Parse(PlayerData.LoadFreeFishAdTimes());
+		DateTime now = Helper.GetUtcTime();
+		double elapsedHours = (now - lastResetTime).TotalHours;
+		double elapsedSeconds = (now - lastResetTime).TotalSeconds;
 
-		Debug.Log("total_hour:" + ts + "," +tss);
-		if(ts >= 24.00f)
+		Debug.Log("total_hour:" + elapsedHours + "," +elapsedSeconds);
+		if(elapsedHours >= 24.00f)
 		{
 			PlayerData._FreeFishTimes = 0;
 			PlayerData._LastTimeFreeAd = Helper.GetUtcTimeString();
@@ -176,7 +176,7 @@ public class UIFishShopManager : MonoBehaviour {
 	public void loadAnim()
 	{
 		// This keeps a second looping sequence from being stacked on the same transform.
-		if(!object.ReferenceEquals(null, s) && s.IsPlaying())
+		if(!object.ReferenceEquals(null, _WobbleSequence) && _WobbleSequence.IsPlaying())
 		{	
 			return;	
 		}
@@ -184,14 +184,14 @@ public class UIFishShopManager : MonoBehaviour {
 		// The wobble is four 0.3 second steps (-20, +20, -20, 0 degrees), a 1.2 second cycle that
 		// repeats until StopAnim kills it.
 		time = 0.3f;
-		s = DOTween.Sequence ();
-		s.Insert (0.0f, _TransDiaAnim.DORotate(new Vector3(0.0f, 0.0f, -20.0f), time));
-		s.Insert (time, _TransDiaAnim.DORotate(new Vector3(0.0f, 0.0f, 20.0f), time));
-		s.Insert (time*2, _TransDiaAnim.DORotate(new Vector3(0.0f, 0.0f, -20.0f), time));
-		s.Insert (time*3, _TransDiaAnim.DORotate(Vector3.zero, time));
-		s.SetEase (Ease.InCubic);
-		s.SetLoops (-1);
-		s.Play ();
+		_WobbleSequence = DOTween.Sequence ();
+		_WobbleSequence.Insert (0.0f, _TransDiaAnim.DORotate(new Vector3(0.0f, 0.0f, -20.0f), time));
+		_WobbleSequence.Insert (time, _TransDiaAnim.DORotate(new Vector3(0.0f, 0.0f, 20.0f), time));
+		_WobbleSequence.Insert (time*2, _TransDiaAnim.DORotate(new Vector3(0.0f, 0.0f, -20.0f), time));
+		_WobbleSequence.Insert (time*3, _TransDiaAnim.DORotate(Vector3.zero, time));
+		_WobbleSequence.SetEase (Ease.InCubic);
+		_WobbleSequence.SetLoops (-1);
+		_WobbleSequence.Play ();
 	}
 
 	private void SetUpShine()
@@ -217,8 +217,8 @@ public class UIFishShopManager : MonoBehaviour {
 
 			// The longest path is 0.8 s of delay plus a 0.5 s fade, which is 1.3 s. That finishes
 			// before the 1.5 s restart resets alpha and scale.
-			float time = UnityEngine.Random.Range (0.0f, 0.8f);
-			shineObjs[i].GetComponent<Image> ().DOFade (0.0f, 0.5f).SetDelay (time);
+			float delay = UnityEngine.Random.Range (0.0f, 0.8f);
+			shineObjs[i].GetComponent<Image> ().DOFade (0.0f, 0.5f).SetDelay (delay);
 
 		}
 		yield return Timing.WaitForSeconds (1.5f);
@@ -227,9 +227,9 @@ public class UIFishShopManager : MonoBehaviour {
 
 	public void StopAnim()
 	{
-		if(!object.ReferenceEquals(null, s))
+		if(!object.ReferenceEquals(null, _WobbleSequence))
 		{
-			s.Kill ();
+			_WobbleSequence.Kill ();
 		}
 	}
 

@@ -52,7 +52,7 @@ public class UnlockManager : Singleton<UnlockManager>,IDialog
 
         // Level 30 is treated as completing the merge progression and triggers a one-off
         // completion event.
-        if (item_level == 30) {
+        if (item_level == GameConfig._MaxLevelItem) {
             UnityCallAndroid.instance.StatisticsAccumulateEvent ("Merge_Complete", "Complete", PlayerData.TotalTime ());
         }
         UnityCallAndroid.instance.StatisticsAccumulateEvent("Merge_Level_Time_Event", "Level_Time", item_level + "_"+PlayerData.TotalTimeActually());

@@ -8,8 +8,8 @@ public class AccessoryManager : Singleton<AccessoryManager>
 {
 
     [SerializeField] private VipData _VipData;
-    private readonly float xPointScale = 0.54f;
-    private readonly float yPointScale = 1.08f;
+    private readonly float halfCellSize = 0.54f;
+    private readonly float cellSize = 1.08f;
 
     private readonly float Xmin = -5.4f;
     private readonly float Xmax = 5.4f;
@@ -126,19 +126,19 @@ public class AccessoryManager : Singleton<AccessoryManager>
             _NodeComponentInDrag.ChangeDangerState(false);
             // On release, an item past the play area is clamped to the outermost column or row for
             // its size. The border arrays are indexed by size - 1, so sizes must be 1..3.
-            if(_TransformInDrag.position.x < _NodeComponentInDrag.XSize() * xPointScale + Xmin)
+            if(_TransformInDrag.position.x < _NodeComponentInDrag.XSize() * halfCellSize + Xmin)
             {                        
                 _NodeComponentInDrag.SetPosition(new Vector2(GetRealXPosition(MinXs[_NodeComponentInDrag.XSize() - 1],_NodeComponentInDrag.XSize()),_NodeComponentInDrag.transform.position.y)).SetX(MinXs[_NodeComponentInDrag.XSize() - 1]);
             }
-            if(_TransformInDrag.position.x > Xmax - _NodeComponentInDrag.XSize() * xPointScale)
+            if(_TransformInDrag.position.x > Xmax - _NodeComponentInDrag.XSize() * halfCellSize)
             {                                         
                 _NodeComponentInDrag.SetPosition(new Vector2(GetRealXPosition(MaxXs[_NodeComponentInDrag.XSize() - 1],_NodeComponentInDrag.XSize()),_NodeComponentInDrag.transform.position.y)).SetX(MaxXs[_NodeComponentInDrag.XSize() - 1]);
             }
-            if(_TransformInDrag.position.y < _NodeComponentInDrag.YSize() * xPointScale + Ymin)
+            if(_TransformInDrag.position.y < _NodeComponentInDrag.YSize() * halfCellSize + Ymin)
             {                     
                 _NodeComponentInDrag.SetPosition(new Vector2(_NodeComponentInDrag.transform.position.x,GetRealYPosition(MinYs[_NodeComponentInDrag.YSize() - 1],_NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y))).SetY(MinYs[_NodeComponentInDrag.YSize() - 1]);
             }
-            if(_TransformInDrag.position.y > YMax - _NodeComponentInDrag.YSize() * xPointScale)
+            if(_TransformInDrag.position.y > YMax - _NodeComponentInDrag.YSize() * halfCellSize)
             {                      
                 _NodeComponentInDrag.SetPosition(new Vector2(_NodeComponentInDrag.transform.position.x,GetRealYPosition(MaxYs[_NodeComponentInDrag.YSize() - 1],_NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y))).SetY(MaxYs[_NodeComponentInDrag.YSize() - 1]);
             }
@@ -150,13 +150,13 @@ public class AccessoryManager : Singleton<AccessoryManager>
                 return ;
 
             APoint singlePoi = _points[poi];
-            NodeItemAccessory compoent1= _NodeComponentInDrag.GetComponent<NodeItemAccessory>();
+            NodeItemAccessory releasedItem= _NodeComponentInDrag.GetComponent<NodeItemAccessory>();
             // If the snapped spot overlaps another item, the item goes back to its last saved
             // cell. Its stored X and Y are left unchanged.
-            if(IsNearOthers(compoent1.Width(),compoent1.Height(),new Vector2(GetRealXPosition(singlePoi.x,_NodeComponentInDrag.XSize()),GetRealYPosition(singlePoi.y,_NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y)),compoent1.GetSpriteName()))
+            if(IsNearOthers(releasedItem.Width(),releasedItem.Height(),new Vector2(GetRealXPosition(singlePoi.x,_NodeComponentInDrag.XSize()),GetRealYPosition(singlePoi.y,_NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y)),releasedItem.GetSpriteName()))
             {
                
-                _NodeComponentInDrag.SetPosition(new Vector2(GetRealXPosition(compoent1.GetX(),_NodeComponentInDrag.XSize()),GetRealYPosition(compoent1.GetY(),_NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y)));            
+                _NodeComponentInDrag.SetPosition(new Vector2(GetRealXPosition(releasedItem.GetX(),_NodeComponentInDrag.XSize()),GetRealYPosition(releasedItem.GetY(),_NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y)));            
                 return ;      
             } 
 
@@ -219,16 +219,16 @@ public class AccessoryManager : Singleton<AccessoryManager>
         {
             return;
         }
-        NodeItemAccessory cnon= _NodeComponentInDrag.GetComponent<NodeItemAccessory>();
+        NodeItemAccessory draggedItem= _NodeComponentInDrag.GetComponent<NodeItemAccessory>();
 
-         if(IsNearOthers(cnon.Width(),cnon.Height(),cnon.GetPosition(),cnon.GetSpriteName()))
+         if(IsNearOthers(draggedItem.Width(),draggedItem.Height(),draggedItem.GetPosition(),draggedItem.GetSpriteName()))
         {
-               cnon.ChangeDangerState(true);
+               draggedItem.ChangeDangerState(true);
                
         } 
         else  
         {
-                  cnon.ChangeDangerState(false);
+                  draggedItem.ChangeDangerState(false);
               
         }
         // LateUpdate applies the move once per frame, using the flags set here.
@@ -260,9 +260,9 @@ public class AccessoryManager : Singleton<AccessoryManager>
         _IsRenderDrag = false;
     }
 
-    public void AccessRecoverSave(bool isOrSaveRecover)
+    public void AccessRecoverSave(bool isSaveOrRecover)
     {
-       _IsSaveOrRecover = isOrSaveRecover;
+       _IsSaveOrRecover = isSaveOrRecover;
     }
 
     /// <summary>
@@ -277,8 +277,8 @@ public class AccessoryManager : Singleton<AccessoryManager>
             for (int i = 1; i <= _CurrentVip; i++)
             {
                 int accIdTemp = _VipData.vipDatas[i-1].VIP_Accessory;
-                AccessStateEnums.StateId _flag = LoadItemProperty(PlayerData.LoadItemShopAccessory(accIdTemp + string.Empty));
-                if((int)_flag == (int) AccessStateEnums.StateId.ToBePurchase)
+                AccessStateEnums.StateId state = LoadItemProperty(PlayerData.LoadItemShopAccessory(accIdTemp + string.Empty));
+                if((int)state == (int) AccessStateEnums.StateId.ToBePurchase)
                 {
                     Singleton<ShopAccessoryManager>.Instance.TaskUnlockAcc(accIdTemp);
                 }
@@ -341,9 +341,9 @@ public class AccessoryManager : Singleton<AccessoryManager>
     private void InitNodes()
     {
         accessoryLists = new Dictionary<int, List<NodeItemAccessory>>();
-        List<NodeItemAccessory> item1 = new List<NodeItemAccessory>();
-        List<NodeItemAccessory> item2 = new List<NodeItemAccessory>();
-        List<NodeItemAccessory> item3 = new List<NodeItemAccessory>();
+        List<NodeItemAccessory> scene0Items = new List<NodeItemAccessory>();
+        List<NodeItemAccessory> scene1Items = new List<NodeItemAccessory>();
+        List<NodeItemAccessory> scene2Items = new List<NodeItemAccessory>();
         AccessoryGroupData.AccNoroperty[] noProperty = _AccessGroupData.LoadItemsNoProperty();
         for (int i = 0; i < noProperty.Length; ++i)
         {
@@ -378,31 +378,31 @@ public class AccessoryManager : Singleton<AccessoryManager>
                // Scene indexes other than 0..2 are pooled and positioned but kept in no list.
                if (noProperty[i].scenceIndex == 0)
                {
-                  item1.Add(Trans.GetComponent<NodeItemAccessory>());
+                  scene0Items.Add(Trans.GetComponent<NodeItemAccessory>());
                }
                else if (noProperty[i].scenceIndex == 1)
                {
-                   item2.Add(Trans.GetComponent<NodeItemAccessory>());
+                   scene1Items.Add(Trans.GetComponent<NodeItemAccessory>());
                }
                else if (noProperty[i].scenceIndex == 2)
                {
-                  item3.Add(Trans.GetComponent<NodeItemAccessory>());
+                  scene2Items.Add(Trans.GetComponent<NodeItemAccessory>());
                }
 
         }
 
-        accessoryLists.Add(0,item1);
-        accessoryLists.Add(1,item2);
-        accessoryLists.Add(2,item3);
+        accessoryLists.Add(0,scene0Items);
+        accessoryLists.Add(1,scene1Items);
+        accessoryLists.Add(2,scene2Items);
 
         ItemAccessoryData[] itemdata = _AccessGroupData.LoadItemAccessory();
         for (int i = 0; i < itemdata.Length; ++i)
         {
             ItemAccessoryData item = itemdata[i];
-            AccessStateEnums.StateId _flag = LoadItemProperty(PlayerData.LoadItemShopAccessory(item.ID));
-            if ((int)_flag == (int) AccessStateEnums.StateId.PutToScence)
+            AccessStateEnums.StateId state = LoadItemProperty(PlayerData.LoadItemShopAccessory(item.ID));
+            if ((int)state == (int) AccessStateEnums.StateId.PutToScence)
             {
-                AddAccessory(item,_flag,true);
+                AddAccessory(item,state,true);
             }
         }
        
@@ -421,7 +421,7 @@ public class AccessoryManager : Singleton<AccessoryManager>
         {
             float xPosition = GetRealXPosition(_points[i].x,_NodeComponentInDrag.XSize());
             float yPosition = GetRealYPosition(_points[i].y, _NodeComponentInDrag.YSize(),_NodeComponentInDrag.GetPosition().y);
-            if (Mathf.Abs(xPosition - position.x) <= xPointScale && Mathf.Abs(yPosition - position.y) <= xPointScale)
+            if (Mathf.Abs(xPosition - position.x) <= halfCellSize && Mathf.Abs(yPosition - position.y) <= halfCellSize)
             {
                 return i;
             }
@@ -474,34 +474,34 @@ public class AccessoryManager : Singleton<AccessoryManager>
         // Looks lists up by index 0..Count-1, so the scene keys must stay 0, 1, 2 with no gaps.
         for (int i = 0; i < accessoryLists.Count; ++i)
         {
-            var item1 = accessoryLists[i];
-            for (int j = 0; j < item1.Count; j++)
+            var sceneItems = accessoryLists[i];
+            for (int j = 0; j < sceneItems.Count; j++)
             {
-                var item2 = item1[j];
-                if(item2.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.Gain)//加倍
+                var item = sceneItems[j];
+                if(item.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.Gain)//加倍
                 {
-                    BuffAddTimesMultiple += item2.LoadPropertyValue();
-                    if(item2.GetVip())
-                         MaxBuffAddTimesMultiple = BaseMaxBuffAddTimesMultiple + item2.LoadPropertyValue();
+                    BuffAddTimesMultiple += item.LoadPropertyValue();
+                    if(item.GetVip())
+                         MaxBuffAddTimesMultiple = BaseMaxBuffAddTimesMultiple + item.LoadPropertyValue();
                 }
-                else if (item2.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.OfflinePeriod)
+                else if (item.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.OfflinePeriod)
                 {
-                    offinelineHours += item2.LoadPropertyValue();
-                    if(item2.GetVip())
-                        MaxOfflineHours = BaseMaxOfflineHour + item2.LoadPropertyValue();
+                    offinelineHours += item.LoadPropertyValue();
+                    if(item.GetVip())
+                        MaxOfflineHours = BaseMaxOfflineHour + item.LoadPropertyValue();
                 }
-                else if (item2.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.Discount)
+                else if (item.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.Discount)
                 {
-                    Debug.Log("discount============="+item2.LoadPropertyValue()+","+(1-item2.LoadPropertyValue()));
-                    percentDiscount += item2.LoadPropertyValue();
-                    if(item2.GetVip())
-                         MaxDiscount = BaseDisCount + item2.LoadPropertyValue();
+                    Debug.Log("discount============="+item.LoadPropertyValue()+","+(1-item.LoadPropertyValue()));
+                    percentDiscount += item.LoadPropertyValue();
+                    if(item.GetVip())
+                         MaxDiscount = BaseDisCount + item.LoadPropertyValue();
                 }
-                else if (item2.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.DropTime)
+                else if (item.LoadAccessoryType() == AccessoryEnums.AccessoryTypeId.DropTime)
                 {
-                    dropTime += item2.LoadPropertyValue();
-                    if(item2.GetVip())
-                        MaxReduceDropTime = BaseMaxReduceDropTime + item2.LoadPropertyValue();
+                    dropTime += item.LoadPropertyValue();
+                    if(item.GetVip())
+                        MaxReduceDropTime = BaseMaxReduceDropTime + item.LoadPropertyValue();
                 }
             }
         }
@@ -538,21 +538,21 @@ public class AccessoryManager : Singleton<AccessoryManager>
         float endPosition = 0f;
         if (xSize % 2 == 0)
         {
-            endPosition = yPointScale * xPosition;
+            endPosition = cellSize * xPosition;
         }
         else
         {
             if (xPosition > 0)
             {
-                endPosition = xPointScale + (xPosition - 1) *yPointScale;
+                endPosition = halfCellSize + (xPosition - 1) *cellSize;
             }
             else if (xPosition < 0)
             {
-                endPosition = -xPointScale + (xPosition + 1) * yPointScale;
+                endPosition = -halfCellSize + (xPosition + 1) * cellSize;
             }
             else
             {
-                endPosition = xPointScale;
+                endPosition = halfCellSize;
             }
         }
         return endPosition;
@@ -569,25 +569,25 @@ public class AccessoryManager : Singleton<AccessoryManager>
         {
             if (yPosition > 0)
             {
-                return xPointScale + yPosition * yPointScale;
+                return halfCellSize + yPosition * cellSize;
             }
             else if (yPosition < 0)
             {
-                return -xPointScale + yPosition * yPointScale;
+                return -halfCellSize + yPosition * cellSize;
             }
             else
             {
                 if (DragRealY >= 0f)
                 {
-                    return xPointScale + yPosition * yPointScale;
+                    return halfCellSize + yPosition * cellSize;
                 }
                 else
                 {
-                    return -xPointScale + yPosition * yPointScale;
+                    return -halfCellSize + yPosition * cellSize;
                 }
             }
         }
-        return yPosition * yPointScale;
+        return yPosition * cellSize;
     }
 
     public Vector3 ConvertScreenTouchToPosition()
@@ -828,16 +828,16 @@ public class AccessoryManager : Singleton<AccessoryManager>
         {
             for (int i = 0; i < accessoryLists.Count; ++i)
             {
-                NodeItemAccessory noit = accessoryLists[i].Find(itemdata => itemdata.GetID() == item.ID);
-                if (!ReferenceEquals(null,noit))
+                NodeItemAccessory found = accessoryLists[i].Find(accessory => accessory.GetID() == item.ID);
+                if (!ReferenceEquals(null,found))
                 {
-                    nodeItem = noit;
+                    nodeItem = found;
                 }
             }
         }
         else
         {
-            nodeItem = accessoryLists[item.scene].Find(itemdata => itemdata.GetID() == item.ID);
+            nodeItem = accessoryLists[item.scene].Find(accessory => accessory.GetID() == item.ID);
         }
         if (!ReferenceEquals(null,nodeItem))
         {
@@ -877,7 +877,7 @@ public class AccessoryManager : Singleton<AccessoryManager>
         if(returnNeed  && IsOutofMaxAccessoryValue2(_CurrentScence) == true)
             return false;
      
-        PlayerData.SaveItemShopAccessory(nodeitem.GetID(),2);
+        PlayerData.SaveItemShopAccessory(nodeitem.GetID(),(int)AccessStateEnums.StateId.PutToScence);
         if (nodeitem.GetStateId() == AccessStateEnums.StateId.PutToScence)
         {
              Singleton<ShopAccessoryManager>.InstanceAwake().PutRealAction(nodeitem.LoadData());
@@ -902,8 +902,8 @@ public class AccessoryManager : Singleton<AccessoryManager>
         PoolExtension.SetPool(nodeItem.GetPoolId(),nodeItem.transform);
         for (int i = 0; i < accessoryLists.Count; ++i)
         {
-            var item1 = accessoryLists[i];
-            NodeItemAccessory node = item1.Find(itemdata => itemdata.GetID()== nodeItem.GetID());
+            var sceneItems = accessoryLists[i];
+            NodeItemAccessory node = sceneItems.Find(accessory => accessory.GetID()== nodeItem.GetID());
             if (!ReferenceEquals(null,node))
             {
                 key = i;
@@ -987,18 +987,18 @@ public class AccessoryManager : Singleton<AccessoryManager>
         
         public NodeItemAccessory LoadVipExit(ItemAccessoryData itemData)
         {
-            NodeItemAccessory noit = null;
+            NodeItemAccessory found = null;
             for (int i = 0; i < accessoryLists.Count; ++i)
             {
 
-                NodeItemAccessory noitem = accessoryLists[i].Find(item => item.GetID() == itemData.ID);
-                if (!ReferenceEquals(null,noitem))
+                NodeItemAccessory match = accessoryLists[i].Find(item => item.GetID() == itemData.ID);
+                if (!ReferenceEquals(null,match))
                 {
-                    noit= noitem;
+                    found= match;
                 }
 
             }
-            return noit;
+            return found;
         }
 
         /// <summary>

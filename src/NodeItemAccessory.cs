@@ -152,8 +152,7 @@ public class NodeItemAccessory : MonoBehaviour
     {
         // circleSp is indexed by the largest side minus one, so it needs as many entries as the
         // biggest size, and size 0 would throw.
-        int _maxSize       =   GetSizeMax();
-        circleRender.sprite     =   circleSp[_maxSize - 1];
+        circleRender.sprite     =   circleSp[GetSizeMax() - 1];
         _ScopeTransform.transform.localScale = new Vector3(XSize(), YSize(), 0);
 
         // Places the save button near the bottom of the scope circle and the recover button near
@@ -247,22 +246,20 @@ public class NodeItemAccessory : MonoBehaviour
 
     public int GetSizeMax()
     {
-        int _MaxSize    =   0;
         int xSize       =   0;
-        int YSize       =   0;
+        int ySize       =   0;
         if(!object.ReferenceEquals(null, _ItemAccData))
         {
             xSize   =  int.Parse(_ItemAccData.size.Split(new char[] {'*'})[0]);
-            YSize   =  int.Parse(_ItemAccData.size.Split(new char[] {'*'})[1]);
+            ySize   =  int.Parse(_ItemAccData.size.Split(new char[] {'*'})[1]);
         }
         else if(!object.ReferenceEquals(null,_ItemNoProperty))
         {
             xSize   = int.Parse(_ItemNoProperty._Size.Split(new char[] {'x'})[0]);
-            YSize   = int.Parse(_ItemNoProperty._Size.Split(new char[] {'x'})[1]);
+            ySize   = int.Parse(_ItemNoProperty._Size.Split(new char[] {'x'})[1]);
         }
         // For example, "2*3" gives 3. With no data this returns 0, which SetScope cannot index.
-        _MaxSize = Mathf.Max(xSize, YSize);
-        return _MaxSize;
+        return Mathf.Max(xSize, ySize);
     }
 
     public string GetSpriteName()
@@ -305,17 +302,17 @@ public class NodeItemAccessory : MonoBehaviour
     /// </summary>
     public bool IsPropertyAccessory()
     {
-        bool isObject   = false;
+        bool isProperty   = false;
         if(_ItemNoProperty != null)
         {
-            isObject    =   false;
+            isProperty    =   false;
         }
         else if(_ItemAccData != null)
         {
-            isObject    =   true;
+            isProperty    =   true;
         }
 
-        return isObject;
+        return isProperty;
     }
 
     public void BtnSave()

@@ -613,18 +613,18 @@ public class UIGameManager : Singleton<UIGameManager>
 		}
 		PlayerData.BuffTime = buffTime;
 		PlayerData.SaveBuffTime();
-		float r = Singleton<AccessoryManager>.InstanceAwake().GetBuffTimes();
+		float accessoryGain = Singleton<AccessoryManager>.InstanceAwake().GetBuffTimes();
 		if (buffTime != 0)
 		{
-			_TextCoinMultiple.text = "x" + (5 + r);
+			_TextCoinMultiple.text = "x" + (5 + accessoryGain);
 			_TransSpeedUp.gameObject.SetActive(true);
 			_BuffTime.gameObject.SetActive(true);
 		}
 		else
 		{
-			_TextCoinMultiple.text = "x" + (1 + r);
-			_TransSpeedUp.gameObject.SetActive(r != 0);
-			_BuffTime.gameObject.SetActive(r != 0);
+			_TextCoinMultiple.text = "x" + (1 + accessoryGain);
+			_TransSpeedUp.gameObject.SetActive(accessoryGain != 0);
+			_BuffTime.gameObject.SetActive(accessoryGain != 0);
 		}
 		Singleton<FishManager>.Instance.UpdateFishTime(buffTime);
 	}
@@ -833,7 +833,7 @@ public class UIGameManager : Singleton<UIGameManager>
 		if (!_IsInteractReady || !_IsReady)
 			return;
 
-		if (Singleton<TutorialManager>.Instance.GetTutorialId() != 0)
+		if (Singleton<TutorialManager>.Instance.GetTutorialId() != TutorialEnums.TutorialId.NoTuTorial)
 			return;
 
 		this.PlayAudioSound(AudioEnums.SoundId.TapOnButton);
@@ -849,7 +849,7 @@ public class UIGameManager : Singleton<UIGameManager>
 	{
 		if (!_IsInteractReady || !_IsReady)
 			return;
-		if (Singleton<TutorialManager>.Instance.GetTutorialId() != 0)
+		if (Singleton<TutorialManager>.Instance.GetTutorialId() != TutorialEnums.TutorialId.NoTuTorial)
 			return;
 
 		this.PlayAudioSound(AudioEnums.SoundId.TapOnButton);
@@ -919,11 +919,9 @@ public class UIGameManager : Singleton<UIGameManager>
 	/// </summary>
 	public void CanBuyIfCoinEnough()
 	{
-		double tempCoin = PlayerData.Coins;
-		int tempUnit = PlayerData.CoinUnit;
 		if (_CatPrice > 0)
 		{
-			_MaskDisable.gameObject.SetActive(!Helper.IsEqualOrSmaller(tempCoin, tempUnit, _CatPrice, _CatPriceUnit));
+			_MaskDisable.gameObject.SetActive(!Helper.IsEqualOrSmaller(PlayerData.Coins, PlayerData.CoinUnit, _CatPrice, _CatPriceUnit));
 		}
 		else
 		{

@@ -364,7 +364,7 @@ public class UIShopManager : MonoBehaviour {
                 continue;
             }
 
-            GameObject _GameObject = Instantiate (this._UiItemView.gameObject, _RectContentViewItem);
+            GameObject _GameObject = Instantiate (_UiItemView.gameObject, _RectContentViewItem);
 
             // Unlocked means reached by the player; see-details means within the buyable range
             // given by buy_unlock.
@@ -381,7 +381,7 @@ public class UIShopManager : MonoBehaviour {
                 && _Data.level > 1
                 && IsAdLoad ();
 
-            UIItemView _UiItemView = _GameObject.GetComponent<UIItemView> ();
+            UIItemView _ItemView = _GameObject.GetComponent<UIItemView> ();
 
             // Fish prices apply to unlocked levels one or two above maxBuyUnlock; level limits
             // keep those from applying at the lowest levels.
@@ -392,7 +392,7 @@ public class UIShopManager : MonoBehaviour {
             _GameObject.transform.localPosition = GetPositionWithIndex (i);
 
             // The unlock icon is the sprite four levels up.
-            _UiItemView
+            _ItemView
                 .SetLevel (_Data.level)
                 .SetIconItem (_ItemNodeImage.GetSpriteWithLevel (_Data.level))
                 .SetIconUnlock (_ItemNodeImage.GetSpriteWithLevel(_Data.level + 4))
@@ -400,25 +400,25 @@ public class UIShopManager : MonoBehaviour {
 
             // Currency precedence is ad, then fish 2, then fish 3, then coins, else lock.
             if (_IsAd) {
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Ads);
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Ads);
                 Debug.Log("ad-----------------");
             }else if (_IsFish2){
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
-                _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level,_Data.fish_price));
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
+                _ItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level,_Data.fish_price));
             }else if (_IsFish3){
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
-                _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level,_Data.fish_price));
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
+                _ItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level,_Data.fish_price));
             }else if (_IsSeeDetails) {
                 float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
 
-                _UiItemView
+                _ItemView
                     .SetPrices (_Data.initial_coins, _Data.initial_coins_unit, _Data.ratio, _CoinDiscount)
                     .SetCurrency (_Data.CurrencyId);
             } else {
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Lock);
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Lock);
             }
 
-            _UiItemView.UpdateUI (_IsUnlocked, _IsSeeDetails);
+            _ItemView.UpdateUI (_IsUnlocked, _IsSeeDetails);
 
             _ItemViews.Add (_GameObject.GetComponent<UIItemView> ());
         }
@@ -519,7 +519,7 @@ public class UIShopManager : MonoBehaviour {
 
                 // The slot that just left the top is reused for the new last data index, so it
                 // jumps to the bottom of the list.
-                UIItemView _UiItemView = _ItemViews[_FirstIndexViewItem];
+                UIItemView _ItemView = _ItemViews[_FirstIndexViewItem];
 
                 bool _IsFish2 = _IsUnlocked && ((_DataItem.level-1) == maxBuyUnlock && _DataItem.level > 2);
 
@@ -531,7 +531,7 @@ public class UIShopManager : MonoBehaviour {
                     && _DataItem.level > 1
                     && IsAdLoad ();
 
-                _UiItemView
+                _ItemView
                     .SetLevel (_DataItem.level)
                     .SetName (_DataItem.cname)
                     .SetIconItem (_ItemNodeImage.GetSpriteWithLevel (_DataItem.level))
@@ -539,25 +539,25 @@ public class UIShopManager : MonoBehaviour {
                     .SetPosition (GetPositionWithIndex (_LastIndexItem));
 
                 if (_IsAd) {
-                    _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Ads);
+                    _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Ads);
                 }else if (_IsFish2){
-                    _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
-                    _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_DataItem.level,_DataItem.fish_price));
+                    _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
+                    _ItemView.SetFishPrice (PlayerData.LoadFishPrice(_DataItem.level,_DataItem.fish_price));
                 }else if (_IsFish3){
-                    _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
-                    _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_DataItem.level,_DataItem.fish_price));
+                    _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
+                    _ItemView.SetFishPrice (PlayerData.LoadFishPrice(_DataItem.level,_DataItem.fish_price));
                 }else if (_IsSeeDetails) {
                     float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
 
-                    _UiItemView
+                    _ItemView
                         .SetPrices (_DataItem.initial_coins, _DataItem.initial_coins_unit, _DataItem.ratio, _CoinDiscount)
                         .SetCurrency (_DataItem.CurrencyId);
 
                 } else {
-                    _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Lock);
+                    _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Lock);
                 }
 
-                _UiItemView.UpdateUI (_IsUnlocked, _IsSeeDetails);
+                _ItemView.UpdateUI (_IsUnlocked, _IsSeeDetails);
 
                 // Both slot indices advance together and wrap at _MaxItem, which keeps them one
                 // apart modulo the pool size (last = first - 1, wrapped).
@@ -595,7 +595,7 @@ public class UIShopManager : MonoBehaviour {
 
                 bool _IsSeeDetails2 = _DataItem2.level <= _MinLevelSeeDetails;
 
-                UIItemView _UiItemView2 = _ItemViews[_LastIndexViewItem];
+                UIItemView _ItemView2 = _ItemViews[_LastIndexViewItem];
 
                 bool _IsFish2_2 = _IsUnlocked2 && ((_DataItem2.level-1) == maxBuyUnlock && _DataItem2.level > 2);
 
@@ -607,7 +607,7 @@ public class UIShopManager : MonoBehaviour {
                     && _DataItem2.level > 1
                     && IsAdLoad ();
 
-                _UiItemView2
+                _ItemView2
                     .SetLevel (_DataItem2.level)
                     .SetName (_DataItem2.cname)
                     .SetIconItem (_ItemNodeImage.GetSpriteWithLevel (_DataItem2.level))
@@ -615,24 +615,24 @@ public class UIShopManager : MonoBehaviour {
                     .SetPosition (GetPositionWithIndex (_FirstIndexItem));
 
                 if (_IsAd2) {
-                    _UiItemView2.SetCurrency (CurrencyEnums.CurrencyId.Ads);
+                    _ItemView2.SetCurrency (CurrencyEnums.CurrencyId.Ads);
                 }else if (_IsFish2_2){
-                    _UiItemView2.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
-                    _UiItemView2.SetFishPrice (PlayerData.LoadFishPrice(_DataItem2.level,_DataItem2.fish_price));
+                    _ItemView2.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
+                    _ItemView2.SetFishPrice (PlayerData.LoadFishPrice(_DataItem2.level,_DataItem2.fish_price));
                 }else if (_IsFish3_2){
-                    _UiItemView2.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
-                    _UiItemView2.SetFishPrice (PlayerData.LoadFishPrice(_DataItem2.level,_DataItem2.fish_price));
+                    _ItemView2.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
+                    _ItemView2.SetFishPrice (PlayerData.LoadFishPrice(_DataItem2.level,_DataItem2.fish_price));
                 }else if (_IsSeeDetails2) {
                     float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
-                    _UiItemView2
+                    _ItemView2
                         .SetPrices (_DataItem2.initial_coins, _DataItem2.initial_coins_unit, _DataItem2.ratio, _CoinDiscount)
                         .SetCurrency (_DataItem2.CurrencyId);
 
                 } else {
-                    _UiItemView2.SetCurrency (CurrencyEnums.CurrencyId.Lock);
+                    _ItemView2.SetCurrency (CurrencyEnums.CurrencyId.Lock);
                 }
 
-                _UiItemView2.UpdateUI (_IsUnlocked2, _IsSeeDetails2);
+                _ItemView2.UpdateUI (_IsUnlocked2, _IsSeeDetails2);
 
                 _FirstIndexViewItem--;
 
@@ -813,11 +813,11 @@ public class UIShopManager : MonoBehaviour {
         Debug.Log("__MinLevelSeeDetails" + _MinLevelSeeDetails);
 
         for (int i = 0; i < _ItemViews.Count; i++) {
-            UIItemView _UiItemView = _ItemViews[i];
+            UIItemView _ItemView = _ItemViews[i];
 
             // Looks data up by the level shown in the view, so it follows whatever row the slot
             // holds after recycling.
-            ItemNodeData _Data = _ItemNodeGroupData.GetDataItemWithLevel (_UiItemView.GetLevel ());
+            ItemNodeData _Data = _ItemNodeGroupData.GetDataItemWithLevel (_ItemView.GetLevel ());
 
             bool _IsUnlocked = _Data.level <= PlayerData.LastLevelUnlocked;
 
@@ -835,25 +835,25 @@ public class UIShopManager : MonoBehaviour {
                 && _Data.level > 1
                 && IsAdLoad ();
             if (_IsAd) {
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Ads);
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Ads);
             }else if (_IsFish2){
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
-                _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level, _Data.fish_price));
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish2);
+                _ItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level, _Data.fish_price));
             }else if (_IsFish3){
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
-                _UiItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level, _Data.fish_price));
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Fish3);
+                _ItemView.SetFishPrice (PlayerData.LoadFishPrice(_Data.level, _Data.fish_price));
             }else if (_IsSeeDetails) {
                 float _CoinDiscount = AccessoryManager.InstanceAwake ().GetDiscount () + _DiscountPercent;
 
-                _UiItemView
+                _ItemView
                     .SetPrices (_Data.initial_coins, _Data.initial_coins_unit, _Data.ratio, _CoinDiscount)
                     .SetCurrency (_Data.CurrencyId);
 
             } else {
-                _UiItemView.SetCurrency (CurrencyEnums.CurrencyId.Lock);
+                _ItemView.SetCurrency (CurrencyEnums.CurrencyId.Lock);
             }
 
-            _UiItemView.UpdateUI (_IsUnlocked, _IsSeeDetails);
+            _ItemView.UpdateUI (_IsUnlocked, _IsSeeDetails);
         }
     }
 
@@ -966,13 +966,13 @@ public class UIShopManager : MonoBehaviour {
     /// Asks the plugin to refresh its load state, then reads rewardIsLoad.
     /// </summary>
     public bool IsAdLoad () {
-        bool _IsAttributed = false;
+        bool _IsLoaded = false;
         UnityCallAndroid.instance.UnityRewardVideoIsLoad();
 
         if (UnityCallAndroid.instance.rewardIsLoad){
-            _IsAttributed = true;
+            _IsLoaded = true;
         }
-        return _IsAttributed;
+        return _IsLoaded;
     }
 
 }

@@ -60,10 +60,10 @@ public class DailyBonusManager : Singleton<DailyBonusManager>, IDialog
             {
                 if ( _DailyData.dailyBonusItems[i].Type == DailyBonusIds.Accessory)
                 {
-                    // Shows the accessory unless it is today's slot and its stored state no longer
-                    // casts to 0. In that case the matching entry seven places later is shown as
+                    // Shows the accessory unless it is today's slot and its stored state is no longer
+                    // ToBePurchase. In that case the matching entry seven places later is shown as
                     // fish instead.
-                    if (((int)LoadItemProperty(PlayerData.LoadItemShopAccessory(_DailyData.dailyBonusItems[i].Value+string.Empty)) == 0 ||
+                    if ((LoadItemProperty(PlayerData.LoadItemShopAccessory(_DailyData.dailyBonusItems[i].Value+string.Empty)) == AccessStateEnums.StateId.ToBePurchase ||
                         (today != (i + 1) && claimCount <= 7)))
                     {
                         _DailyNodes[i].InitData(_DailyData.dailyBonusItems[i],today,i + 1);

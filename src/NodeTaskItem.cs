@@ -72,7 +72,7 @@ public class NodeTaskItem : MonoBehaviour
     /// Saves state as a side effect: below target it writes UnComplete, at or above target it
     /// promotes UnComplete to WaitReceive. A Claimed row is left as is.
     /// </summary>
-    public void UpdateProgress(bool NotGetData = false)
+    public void UpdateProgress(bool skipProfit = false)
     {
         var progress = _Data.LoadTimes();
         _ActionTrans.gameObject.SetActive(true);
@@ -122,7 +122,7 @@ public class NodeTaskItem : MonoBehaviour
         _MaskProgress.fillAmount = (float)progress / (float)_Data.Target;
         if (_Data.Reward_Type == TaskRewardTypeEnums.RewardType.Coin)
         {
-            if (!NotGetData)
+            if (!skipProfit)
                 InitProfit();
         }
         else if (_Data.Reward_Type == TaskRewardTypeEnums.RewardType.Fish)

@@ -263,10 +263,9 @@ public static class PlayerData
     public static double LoadLevelUnlockTime()
     {
         DateTime lastUnlock = DateTime.Parse(PlayerPrefs.GetString(KeyLevelUnlockTime, Helper.GetUtcTimeString()));
-        TimeSpan timeOffline = Helper.GetUtcTime() - lastUnlock;
-        double totalTime = timeOffline.TotalSeconds;
+        TimeSpan elapsed = Helper.GetUtcTime() - lastUnlock;
        
-        return totalTime;
+        return elapsed.TotalSeconds;
     }
 
     /// <summary>
@@ -276,19 +275,17 @@ public static class PlayerData
     {
         DateTime firstTime = DateTime.Parse(PlayerPrefs.GetString(KeyFirstLaunchTime, Helper.GetUtcTimeString()));
 
-        TimeSpan timeOffline = Helper.GetUtcTime() - firstTime;
-        double totalTime = timeOffline.TotalSeconds;
+        TimeSpan elapsed = Helper.GetUtcTime() - firstTime;
   
-        return totalTime;
+        return elapsed.TotalSeconds;
     }
     
     public static string LoadFirstLaunchTimeString() {
         DateTime firstTime = DateTime.Parse(PlayerPrefs.GetString(KeyFirstLaunchTime, Helper.GetUtcTimeString()));
 
-        TimeSpan timeOffline = Helper.GetUtcTime() - firstTime;
-        string totalTime = Helper.ConvertToTime((int)timeOffline.TotalSeconds);
+        TimeSpan elapsed = Helper.GetUtcTime() - firstTime;
 
-        return totalTime;
+        return Helper.ConvertToTime((int)elapsed.TotalSeconds);
     }
 
     public static string TotalTime() {
@@ -402,8 +399,7 @@ public static class PlayerData
 
     public static int LoadItemMood(int scenceIndex, int index) {
         // -1 means no mood has been saved for this slot.
-        int mood = PlayerPrefs.GetInt(string.Format(KeyItemMood, scenceIndex, index), -1);
-        return mood;
+        return PlayerPrefs.GetInt(string.Format(KeyItemMood, scenceIndex, index), -1);
     }
 
     public static void SaveCurrentScence(int scence) {
@@ -428,8 +424,7 @@ public static class PlayerData
 
     public static int LoadBuyTimes(int level)
     {
-        int BuyTimes = PlayerPrefs.GetInt(string.Format(KeyItemBuyTimes, level), 1);
-        return BuyTimes;
+        return PlayerPrefs.GetInt(string.Format(KeyItemBuyTimes, level), 1);
     }
 
     public static void SaveFishPrice(int level, int fishPrice)

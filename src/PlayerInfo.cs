@@ -513,17 +513,17 @@ public class PlayerInfo : Singleton<PlayerInfo>
             return _Datas;
         }
 
-        string[] _AccessoryFormat = data.Split(',');
+        string[] _Records = data.Split(',');
 
-        string[] _AccessoryDatas = null;
+        string[] _Fields = null;
 
-        if (_AccessoryFormat.Length > 0)
+        if (_Records.Length > 0)
         {
-            for (int i = 0; i < _AccessoryFormat.Length; i++)
+            for (int i = 0; i < _Records.Length; i++)
             {
-                _AccessoryDatas = _AccessoryFormat[i].Split('|');
+                _Fields = _Records[i].Split('|');
 
-                _Datas.Add(_AccessoryDatas);
+                _Datas.Add(_Fields);
             }
         }
 

@@ -23,28 +23,28 @@ public class QuestItem : ScriptableObject
     /// </summary>
     public int LoadTimes()
     {
-        TaskRewardTypeEnums.TaskType taskId = GetTaskId();
-        if (taskId == TaskRewardTypeEnums.TaskType.MergeTimes)
+        TaskRewardTypeEnums.TaskType taskType = GetTaskId();
+        if (taskType == TaskRewardTypeEnums.TaskType.MergeTimes)
             return PlayerData._MergeTimes;
-        if (taskId == TaskRewardTypeEnums.TaskType.ClickTimerTimes)
+        if (taskType == TaskRewardTypeEnums.TaskType.ClickTimerTimes)
             return PlayerData._ClickTimerTimes;
-        if (taskId == TaskRewardTypeEnums.TaskType.BuyCatTimes)
+        if (taskType == TaskRewardTypeEnums.TaskType.BuyCatTimes)
             return PlayerData._BuyCatsTimes;
-        if (taskId == TaskRewardTypeEnums.TaskType.FreeFishTimes)
+        if (taskType == TaskRewardTypeEnums.TaskType.FreeFishTimes)
             return PlayerData._SeeAdTimes;
-        if (taskId == TaskRewardTypeEnums.TaskType.UseTimesFeed)
+        if (taskType == TaskRewardTypeEnums.TaskType.UseTimesFeed)
             return PlayerData._UseFeedTimes;
-        if (taskId == TaskRewardTypeEnums.TaskType.SpinLuckyWheel)
+        if (taskType == TaskRewardTypeEnums.TaskType.SpinLuckyWheel)
             return PlayerData._SpinWheelLuckyTimes;
-        if (taskId == TaskRewardTypeEnums.TaskType.MergeCatLevel)
+        if (taskType == TaskRewardTypeEnums.TaskType.MergeCatLevel)
             return PlayerData.LastLevelUnlocked;
         // The first-launch value is treated as seconds and turned into a day count starting at 1,
         // e.g. 90000 / 3600 / 24 + 1 = 2.
-        if (taskId == TaskRewardTypeEnums.TaskType.LoginTime)
+        if (taskType == TaskRewardTypeEnums.TaskType.LoginTime)
             return (int)PlayerData.LoadFirstLaunchTime() / 3600 / 24 + 1;
-        if (taskId == TaskRewardTypeEnums.TaskType.ClickCatTimes)
+        if (taskType == TaskRewardTypeEnums.TaskType.ClickCatTimes)
             return PlayerData._ClickOnCat;
-        if (taskId == TaskRewardTypeEnums.TaskType.MergeTimesAchi)
+        if (taskType == TaskRewardTypeEnums.TaskType.MergeTimesAchi)
             return PlayerData._AchivementMergeCat;
         return 0;
     }

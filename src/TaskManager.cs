@@ -40,7 +40,7 @@ public class TaskManager : Singleton<TaskManager>, IDialog
     private int _taskRemain = 0;
     private int _taskWaitClaim = 0;
     public AccessoryGroupData _GroupData;
-    private Sequence s;
+    private Sequence _WobbleSequence;
     private float time;
 
     public Transform _FxAccessory;
@@ -202,10 +202,10 @@ public class TaskManager : Singleton<TaskManager>, IDialog
         DateTime lastLogin = DateTime.Parse(PlayerData.LoadLastTimeTask());
         DateTime currentTime = Helper.GetUtcTime();
 
-        double iosHour = (currentTime - lastLogin).TotalHours;
+        double hoursSinceReset = (currentTime - lastLogin).TotalHours;
 
         // The reset waits a full 24 hours after the last reset, not until the next calendar day.
-        if (iosHour >= 24f)
+        if (hoursSinceReset >= 24f)
         {
             // The timestamp is saved before the rows are rebuilt, so a repeat call right after
             // does nothing.
@@ -254,18 +254,18 @@ public class TaskManager : Singleton<TaskManager>, IDialog
     /// </summary>
     public string FindIcon(string Id)
     {
-        string _id = string.Empty;
+        string iconPath = string.Empty;
         ItemAccessoryData[] itemAccessoryData = _GroupData.LoadItemAccessory();
 
         for (int i = 0; i < itemAccessoryData.Length; i++)
         {
             if (itemAccessoryData[i].ID == Id)
             {
-                _id = itemAccessoryData[i].image;
+                iconPath = itemAccessoryData[i].image;
             }
         }
 
-        return _id;
+        return iconPath;
     }
 
     public void BtnChangeTab(bool change)
@@ -278,21 +278,21 @@ public class TaskManager : Singleton<TaskManager>, IDialog
 
     private void UpdateSize()
     {
-        Vector2 temp = _TransformTaskDailyContent.GetComponent<RectTransform>().sizeDelta;
+        Vector2 sizeDelta = _TransformTaskDailyContent.GetComponent<RectTransform>().sizeDelta;
         if (_QusetDailyDatas.Count != 0)
         {
             // Content height is the row height times the count plus a 30-unit gap between rows,
             // e.g. 3 rows of 150 give 3*150 + 2*30 = 510.
-            temp = new Vector2(temp.x,
+            sizeDelta = new Vector2(sizeDelta.x,
                 profabs.GetComponent<RectTransform>().sizeDelta.y * _QusetDailyDatas.Count +
                 (_QusetDailyDatas.Count - 1) * 30);
         }
         else
         {
-            temp = new Vector2(temp.x, 0);
+            sizeDelta = new Vector2(sizeDelta.x, 0);
         }
 
-        _TransformTaskDailyContent.GetComponent<RectTransform>().sizeDelta = temp;
+        _TransformTaskDailyContent.GetComponent<RectTransform>().sizeDelta = sizeDelta;
     }
 
     private void UpdateTabsState()
@@ -390,15 +390,15 @@ public class TaskManager : Singleton<TaskManager>, IDialog
     {
         if(node.GetTask() == 0)
         {
-            NodeTaskItem temp = _QusetDailyDatas.Find(nodetitem => nodetitem.GetId() == node.GetId());
-            _QusetDailyDatas.Remove(temp);
-            temp.transform.gameObject.SetActive(false);
+            NodeTaskItem claimedRow = _QusetDailyDatas.Find(nodetitem => nodetitem.GetId() == node.GetId());
+            _QusetDailyDatas.Remove(claimedRow);
+            claimedRow.transform.gameObject.SetActive(false);
         }
         else
         {
-            NodeTaskItem temp = _QusetAchieveMent.Find(nodetitem => nodetitem.GetId() == node.GetId());
-            _QusetAchieveMent.Remove(temp);
-            temp.transform.gameObject.SetActive(false);
+            NodeTaskItem claimedRow = _QusetAchieveMent.Find(nodetitem => nodetitem.GetId() == node.GetId());
+            _QusetAchieveMent.Remove(claimedRow);
+            claimedRow.transform.gameObject.SetActive(false);
         }
 
         RefreshData();
@@ -415,30 +415,30 @@ public class TaskManager : Singleton<TaskManager>, IDialog
     /// </summary>
     public void loadAnim()
     {
-        if (s != null)
+        if (_WobbleSequence != null)
         {
-            if (s.IsPlaying())
+            if (_WobbleSequence.IsPlaying())
             {
                 return;
             }
         }
 
         time = .3f;
-        s = DOTween.Sequence();
-        s.Insert(0, _TransTaskButton.DORotate(new Vector3(0, 0, -5), time));
-        s.Insert(time, _TransTaskButton.DORotate(new Vector3(0, 0, 5), time));
-        s.Insert(time * 2, _TransTaskButton.DORotate(new Vector3(0, 0, -5), time));
-        s.Insert(time * 3, _TransTaskButton.DORotate(new Vector3(0, 0, 0), time));
-        s.SetEase(Ease.InCubic);
-        s.SetLoops(-1);
-        s.Play();
+        _WobbleSequence = DOTween.Sequence();
+        _WobbleSequence.Insert(0, _TransTaskButton.DORotate(new Vector3(0, 0, -5), time));
+        _WobbleSequence.Insert(time, _TransTaskButton.DORotate(new Vector3(0, 0, 5), time));
+        _WobbleSequence.Insert(time * 2, _TransTaskButton.DORotate(new Vector3(0, 0, -5), time));
+        _WobbleSequence.Insert(time * 3, _TransTaskButton.DORotate(new Vector3(0, 0, 0), time));
+        _WobbleSequence.SetEase(Ease.InCubic);
+        _WobbleSequence.SetLoops(-1);
+        _WobbleSequence.Play();
     }
 
     public void StopAnim()
     {
-        if (s != null)
+        if (_WobbleSequence != null)
         {
-            s.Kill(false);
+            _WobbleSequence.Kill(false);
         }
     }
 

@@ -53,7 +53,7 @@ public class UIItemView : MonoBehaviour
     private int _PriceUnit;
     private string _Name;
     private float _PriceCoefficient;
-    private float _DiscountPrice;
+    private float _Discount;
     private int _FishPrice;
     private bool _IsUnlock;
     private bool _IsCanBuy;
@@ -116,10 +116,10 @@ public class UIItemView : MonoBehaviour
             // fish currencies.
             _TextPrices.text = Singleton<ApplicationManager>.Instance.AppendDoubleFromUnit(_Prices, _PriceUnit);
             _IconBuy.sprite = _CurrencyImage.GetIconCurrency(_CurrencyId);
-            if (_DiscountPrice>0)
+            if (_Discount>0)
             {
                 // The discount is a fraction, so 0.25 shows as "25%".
-                _TextDiscount.text = $"{_DiscountPrice * 100}%";
+                _TextDiscount.text = $"{_Discount * 100}%";
                 _TranformDiscount.gameObject.SetActive(true);
             }
             else
@@ -241,7 +241,7 @@ public class UIItemView : MonoBehaviour
     {
         _NumberTimeBuy = PlayerData.LoadBuyTimes(_Level);
         _PriceCoefficient = coefficient;
-        _DiscountPrice = discount;
+        _Discount = discount;
         _Prices = prices - prices * discount;
         _PriceUnit = unit;
         for (int i = _NumberTimeBuy, j = 0; j < i; j++)
@@ -334,10 +334,10 @@ public class UIItemView : MonoBehaviour
                 return;
             }
         }
-        int temp = Singleton<ShopManager>.InstanceAwake().GetMaxSeeDetail();
+        int maxSeeLevel = Singleton<ShopManager>.InstanceAwake().GetMaxSeeDetail();
         // The upgrade is rolled before payment but only applied afterwards, and it needs at least
         // one higher level below GetMaxSeeDetail.
-        isUpdateGrade = Random.Range(0f, 1f) <= ConfigData.Upgrade_Chance && temp - _Level > 0;
+        isUpdateGrade = Random.Range(0f, 1f) <= ConfigData.Upgrade_Chance && maxSeeLevel - _Level > 0;
         if (!Singleton<GameManager>.Instance.IsFreeIndexGrid(_Level))
         {
             Singleton<ApplicationManager>.Instance.AlertNoMorePark();
@@ -404,20 +404,20 @@ public class UIItemView : MonoBehaviour
             int levelUpgrade = 0;
             // When the gap is exactly one, the maximum level is used. With a larger gap there is a
             // 20% chance of the maximum and otherwise max minus one.
-            if (temp-_Level==1)
+            if (maxSeeLevel-_Level==1)
             {
-                levelUpgrade=temp;
+                levelUpgrade=maxSeeLevel;
             }
-            else if(temp - _Level > 1)
+            else if(maxSeeLevel - _Level > 1)
             {
                 float r= Random.Range(0f, 1f);
                  if(r <= 0.2f)
                 {
-                    levelUpgrade=temp;
+                    levelUpgrade=maxSeeLevel;
                 }
                 else
                 {
-                    levelUpgrade = temp-1; 
+                    levelUpgrade = maxSeeLevel-1; 
                 }
             }
             // If the upgraded level has no free grid slot, the buy falls back to the base level,

@@ -26,7 +26,7 @@ public class UIShopAccessoryManager:MonoBehaviour
     public Transform _TransEmptyNotice;
     int _MaxUnlock;
     int _MaxScence;
-    int _PreMaxUnlock;
+    int _PreMaxScence;
     void Start()
     {
         
@@ -43,7 +43,7 @@ public class UIShopAccessoryManager:MonoBehaviour
         Debug.Log("_maxUnlock=========="+ _MaxUnlock);
        
         _MaxScence = GetMaxScenceUnlock();
-        _PreMaxUnlock = _MaxScence;
+        _PreMaxScence = _MaxScence;
 
         _ShopDatas = new List<ShopAccessoryItem>();
         _StorageDatas = new List<ShopAccessoryItem>();
@@ -54,8 +54,8 @@ public class UIShopAccessoryManager:MonoBehaviour
             {
                 if (_GroupData.LoadItemAccessory()[i].scene <= _MaxScence||_GroupData.LoadItemAccessory()[i].type1 == AccessoryEnums.VipId.VIP1)
                 {
-                    GameObject gameObject = Instantiate(profab.gameObject, _ContentShop);
-                    ShopAccessoryItem shopAccessoryItem = gameObject.GetComponent<ShopAccessoryItem>();
+                    GameObject itemObject = Instantiate(profab.gameObject, _ContentShop);
+                    ShopAccessoryItem shopAccessoryItem = itemObject.GetComponent<ShopAccessoryItem>();
                     shopAccessoryItem.SetItemAccessory(_GroupData.LoadItemAccessory()[i]);
                     shopAccessoryItem.SetStateId(LoadItemProperty(flag));
                     _ShopDatas.Add(shopAccessoryItem);
@@ -63,8 +63,8 @@ public class UIShopAccessoryManager:MonoBehaviour
             }
             else
             {
-                GameObject gameObject = Instantiate(profab.gameObject, _ContentStorage);
-                ShopAccessoryItem shopAccessoryItem = gameObject.GetComponent<ShopAccessoryItem>();
+                GameObject itemObject = Instantiate(profab.gameObject, _ContentStorage);
+                ShopAccessoryItem shopAccessoryItem = itemObject.GetComponent<ShopAccessoryItem>();
                 shopAccessoryItem.SetItemAccessory(_GroupData.LoadItemAccessory()[i]);
                 shopAccessoryItem.SetStateId(LoadItemProperty(flag));
                 _StorageDatas.Add(shopAccessoryItem);
@@ -78,18 +78,18 @@ public class UIShopAccessoryManager:MonoBehaviour
     public void UpdateShopsData()
     {       
         _MaxScence = GetMaxScenceUnlock();
-        Debug.Log("UpdateShopsData" + _MaxScence+","+_PreMaxUnlock);
-        if (_MaxScence>_PreMaxUnlock)
+        Debug.Log("UpdateShopsData" + _MaxScence+","+_PreMaxScence);
+        if (_MaxScence>_PreMaxScence)
         {
             for (int i = 0; i < _GroupData.LoadItemAccessory().Length; i++)
             {
                 int flag = PlayerData.LoadItemShopAccessory(_GroupData.LoadItemAccessory()[i].ID);
                 if (LoadItemProperty(flag) == AccessStateEnums.StateId.ToBePurchase)
                 {
-                    if (_GroupData.LoadItemAccessory()[i].scene <= _MaxScence&&_GroupData.LoadItemAccessory()[i].scene>_PreMaxUnlock)
+                    if (_GroupData.LoadItemAccessory()[i].scene <= _MaxScence&&_GroupData.LoadItemAccessory()[i].scene>_PreMaxScence)
                     {
-                        GameObject gameObject = Instantiate(profab.gameObject, _ContentShop);
-                        ShopAccessoryItem shopAccessoryItem = gameObject.GetComponent<ShopAccessoryItem>();
+                        GameObject itemObject = Instantiate(profab.gameObject, _ContentShop);
+                        ShopAccessoryItem shopAccessoryItem = itemObject.GetComponent<ShopAccessoryItem>();
                         shopAccessoryItem.SetItemAccessory(_GroupData.LoadItemAccessory()[i]);
                         shopAccessoryItem.SetStateId(LoadItemProperty(flag));
                         _ShopDatas.Add(shopAccessoryItem);
@@ -98,7 +98,7 @@ public class UIShopAccessoryManager:MonoBehaviour
             }
             UpdateSize();
         }
-        _PreMaxUnlock = _MaxScence;
+        _PreMaxScence = _MaxScence;
     }
     public void EnableShop()
     {
@@ -163,22 +163,22 @@ public class UIShopAccessoryManager:MonoBehaviour
     }
     public void RecoverAction(ItemAccessoryData itemAccdata)
     {
-        ShopAccessoryItem purchaseItem = _StorageDatas.Find((ShopAccessoryItem itemdata) =>
+        ShopAccessoryItem storageItem = _StorageDatas.Find((ShopAccessoryItem itemdata) =>
         {
             return itemdata.GetID() == itemAccdata.ID;
         });
         
-        purchaseItem.SetStateId(LoadItemProperty(PlayerData.LoadItemShopAccessory(purchaseItem.GetID())));
+        storageItem.SetStateId(LoadItemProperty(PlayerData.LoadItemShopAccessory(storageItem.GetID())));
         SortAction();
     }
     public void PutAction(ItemAccessoryData itemAccdata)
     {
-        ShopAccessoryItem purchaseItem = _StorageDatas.Find((ShopAccessoryItem itemdata) =>
+        ShopAccessoryItem storageItem = _StorageDatas.Find((ShopAccessoryItem itemdata) =>
         {
             return itemdata.GetID() == itemAccdata.ID;
         });
         
-        purchaseItem.SetStateId(LoadItemProperty(PlayerData.LoadItemShopAccessory(purchaseItem.GetID())));
+        storageItem.SetStateId(LoadItemProperty(PlayerData.LoadItemShopAccessory(storageItem.GetID())));
         SortAction();
     }
 

@@ -191,7 +191,7 @@ public class NodeItemAccessory : MonoBehaviour
         else
         {
             // With no data loaded the fallback is 3 * 1.08, the same as size 3.
-            return 3.2400002f;
+            return 3 * 1.08f;
         }
         
     }
@@ -234,7 +234,7 @@ public class NodeItemAccessory : MonoBehaviour
         }
         else
         {
-            return 3.2400002f;
+            return 3 * 1.08f;
         }
     }
 
